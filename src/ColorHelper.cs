@@ -1,0 +1,127 @@
+using UnityEngine;
+
+/// <summary>
+/// Recolours sprites by matching pixels to five base hues and moving them onto team colours.
+/// </summary>
+public class ColorHelper {
+    public struct _ColorSet{
+        public float hue;
+        public float saturation;
+        public float bright;
+        public _ColorSet(float h,float s,float b){
+            hue = h;
+            saturation = s;
+            bright = b;
+        }
+    }
+
+    const float RANGE = 0.05f;
+
+    /// <summary>
+    /// Hue is in degrees 0-360, saturation and brightness in percent 0-100.
+    /// </summary>
+    static _ColorSet[] baseHueList = new _ColorSet[]{
+        new _ColorSet(223,98,97),
+        new _ColorSet(300,100,100),
+        new _ColorSet(150,97,100),
+        new _ColorSet(73,100,100),
+        new _ColorSet(249,100,90)
+    };
+
+    /// <summary>
+    /// Reads the whole source texture, so the sprite is expected to fill its texture and the
+    /// texture must be readable.
+    /// </summary>
+    public static Sprite GetUpdatedSprite(Sprite root,_ColorSet[] target){
+        Texture2D mytexture = new Texture2D((int)root.rect.width, (int)root.rect.height);
+        Color[] mypixle = root.texture.GetPixels();
+        mypixle = changeColor(mypixle, target);
+        mytexture.SetPixels(mypixle);
+        mytexture.Apply();
+        return Sprite.Create(mytexture, root.rect, root.pivot);
+
+    }
+
+    static Color[] changeColor(Color[] rootPixels, _ColorSet[] target){
+        int x = rootPixels.Length;
+        for (int i = 0; i < x; i++)
+        {
+            // Fully transparent, grey or black pixels keep their colour.
+            if (rootPixels[i].a > 0)
+            {
+                float h; float s; float b;
+
+                Color.RGBToHSV(rootPixels[i], out h, out s, out b);
+
+                if (s > 0 && b > 0)
+                {
+                    for (int j = 0; j < 5; j++)
+                    {
+                        if (hueInRange(baseHueList[j], h, s))
+                        {
+                            // Keeps the pixel's offset from the base shade, e.g. a base brightness
+                            // of 97 seen at 87 with target 80 gives 70.
+                            b = target[j % 4].bright + (b*100f - baseHueList[j].bright);
+                            s = target[j % 4].saturation + (s*100f-baseHueList[j].saturation);
+                            Color mycolor = Color.HSVToRGB(target[j % 4].hue/360, s/100f, b/100f);
+                            rootPixels[i].r = mycolor.r;
+                            rootPixels[i].g = mycolor.g;
+                            rootPixels[i].b = mycolor.b;
+                            // Only the first matching base hue is applied, so list order decides
+                            // overlaps.
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+        return rootPixels;
+    }
+
+    /// <summary>
+    /// Hue is compared on a 0-1 scale with a 0.05 window that wraps around 0 and 1; saturation is
+    /// compared against the base value as given.
+    /// </summary>
+    static bool hueInRange(_ColorSet c, float h, float s){
+        float nX = c.hue / 360f;
+
+        float low1 = nX + RANGE;
+        if (low1 > 1)
+            low1--;
+        float high1 = nX - RANGE;
+        if(high1<0)
+            high1++;
+
+        float low2 = c.saturation + RANGE;
+        if(low2>1)
+            low2--;
+        float high2 = c.saturation - RANGE;
+        if(high2<0)
+            high2++;
+
+        if (low2 < high2) {
+            if (s < low2 || s > high2) {
+                if (low1 < high1) {
+                    if (h < low1 || h > high1) {
+                        return true;
+                    }
+                }
+                if ((h > high1) && (h < low1)) {
+                    return true;
+                }
+            }
+        }
+
+        if (s > high2 && s < low2) {
+            if (low1 < high1) {
+                if (h < low1 || h > high1) {
+                    return true;
+                }
+            }
+            if ((h > high1) && (h < low1)) {
+                return true;
+            }
+        }
+        return false;
+    }
+}

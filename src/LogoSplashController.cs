@@ -1,0 +1,153 @@
+using System;
+using System.Collections;
+using System.Xml;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LogoSplashController : MonoBehaviour
+{
+	public GameObject LogoScreen;
+
+	public float SplashTime = 2f;
+
+	public Text DebugPref;
+
+	private void Start()
+	{
+		RootGameController.GetController();
+		IAPHelper.GetInstance();
+		StartCoroutine(SimulateSplash());
+		// The old data import runs at most once; the flag is set before reading, so a failed read
+		// isn't retried.
+		if (PlayerPrefs.GetInt("OldPrefChecked", 0) == 0)
+		{
+			CheckOldData();
+		}
+		else
+		{
+			DebugPref.text = "Old data already applied";
+		}
+	}
+
+	private void CheckOldData()
+	{
+		PlayerPrefs.SetInt("OldPrefChecked", 1);
+		// Reads the older game's Android SharedPreferences XML straight from the app data folder.
+		string path = "/data/data/" + Application.identifier + "/shared_prefs/";
+		string fileName = "Cocos2dxPrefsFile.xml";
+		try
+		{
+			DebugPref.text = "Checking Old pref ...";
+			string saveData = System.IO.File.ReadAllText(path + fileName);
+			saveData = RemoveXmlHeader(saveData);
+			Text debugPref = DebugPref;
+			debugPref.text = debugPref.text + "\nText Fetched...Data:\n" + saveData;
+			XmlDocument xml = new XmlDocument();
+			// No resolver, so DTDs or external entities in the file are never fetched.
+			xml.XmlResolver = null;
+			xml.LoadXml(saveData);
+			Text debugPref2 = DebugPref;
+			debugPref2.text = debugPref2.text + "\nXML Loaded ...Data Count:\n" + xml.FirstChild.ChildNodes.Count;
+			IEnumerator enumerator = xml.FirstChild.ChildNodes.GetEnumerator();
+			try
+			{
+				while (enumerator.MoveNext())
+				{
+					XmlNode data = (XmlNode)enumerator.Current;
+					// A child without name or value attributes throws, and the catch abandons
+					// every entry still unread.
+					ProcessSaveData(data.Name, data.Attributes["name"].Value, data.Attributes["value"].Value);
+				}
+			}
+			finally
+			{
+				IDisposable disposable;
+				if ((disposable = enumerator as IDisposable) != null)
+				{
+					disposable.Dispose();
+				}
+			}
+			DebugPref.text += "\nSucessfully Applied ...";
+		}
+		catch (Exception)
+		{
+			Text debugPref3 = DebugPref;
+			debugPref3.text = debugPref3.text + "\nERROR: Native Exception for path = " + path + fileName;
+			DebugPref.color = Color.red;
+		}
+	}
+
+	/// <summary>
+	/// Cuts the text from the end of the "&lt;?...?&gt;" declaration on. If no declaration is
+	/// found, indexHeadEnd stays -1 and the whole string is kept from index 1.
+	/// </summary>
+	private string RemoveXmlHeader(string t)
+	{
+		char[] a = t.ToCharArray();
+		int indexHeadStart = -1;
+		int indexHeadEnd = -1;
+		for (int i = 0; i < t.Length; i++)
+		{
+			if (indexHeadStart < 0)
+			{
+				if (a[i] == '<' && a[i + 1] == '?')
+				{
+					indexHeadStart = i;
+				}
+			}
+			else if (a[i] == '?' && a[i + 1] == '>')
+			{
+				indexHeadEnd = i + 1;
+				break;
+			}
+		}
+		return t.Substring(indexHeadEnd + 2, t.Length - (indexHeadEnd + 2));
+	}
+
+	private void ProcessSaveData(string dataType, string key, string val)
+	{
+		DebugPref.text += "\nType: " + dataType + "   Key: " + key + "   value: " + val;
+		if (dataType.Equals("boolean"))
+		{
+			if (val.Contains("true"))
+			{
+				PlayerPrefs.SetInt(key, 1);
+			}
+			else if (val.Contains("false"))
+			{
+				PlayerPrefs.SetInt(key, 0);
+			}
+		}
+		else if (dataType.Equals("int"))
+		{
+			// A value that fails to parse is saved as 0.
+			int v2;
+			int.TryParse(val, out v2);
+			PlayerPrefs.SetInt(key, v2);
+		}
+		else if (dataType.Equals("float"))
+		{
+			float v;
+			float.TryParse(val, out v);
+			PlayerPrefs.SetFloat(key, v);
+		}
+		else
+		{
+			// Any other type, such as string, is stored as text under the same key.
+			PlayerPrefs.SetString(key, val);
+		}
+	}
+
+	/// <summary>
+	/// The logo shows for 1.5 x SplashTime, then the menu opens after another 0.5 x SplashTime, 4
+	/// seconds in all at the default 2.
+	/// </summary>
+	private IEnumerator SimulateSplash()
+	{
+		yield return new WaitForSeconds(SplashTime * 1.5f);
+		LogoScreen.SetActive(false);
+		yield return new WaitForSeconds(SplashTime * 0.5f);
+		RootGameController.GetController().ChangeState(RootGameController._GAME_STATE.MENU);
+		yield return null;
+	}
+}

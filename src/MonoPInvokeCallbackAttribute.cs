@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Marker only: the type argument is accepted but not stored.
+/// </summary>
+public sealed class MonoPInvokeCallbackAttribute : Attribute
+{
+    public MonoPInvokeCallbackAttribute(Type type)
+    {
+    }
+}

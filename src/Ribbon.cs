@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class Ribbon : MonoBehaviour
+{
+	private const float GRAVITY = 10f;
+
+	private Image RibbonImage;
+
+	private float spdX;
+
+	private float spdY;
+
+	private float spdR;
+
+	private float timer;
+
+	private void Awake()
+	{
+		// The int overload of Random.Range excludes its maximum, so only 0 to 3 occur and the cyan
+		// case is never picked.
+		int colorIndex = Random.Range(0, 4);
+		RibbonImage = ((Component)this).gameObject.GetComponent<Image>();
+		switch (colorIndex)
+		{
+		case 0:
+			((Graphic)RibbonImage).color = Color.red;
+			break;
+		case 1:
+			((Graphic)RibbonImage).color = Color.green;
+			break;
+		case 2:
+			((Graphic)RibbonImage).color = Color.blue;
+			break;
+		case 3:
+			((Graphic)RibbonImage).color = Color.yellow;
+			break;
+		case 4:
+			((Graphic)RibbonImage).color = Color.cyan;
+			break;
+		}
+		spdX = Random.Range(-10f, 10f);
+		spdY = Random.Range(15f, 25f);
+		spdR = Random.Range(-3f, 3f);
+		Vector3 localScale = Vector3.one;
+		float scale = Random.Range(0.8f, 1.5f);
+		localScale.x = scale;
+		localScale.y = scale;
+		((Component)this).transform.localScale = localScale;
+	}
+
+	private void FixedUpdate()
+	{
+		timer += Time.fixedDeltaTime;
+		// Simple projectile: upward speed falls by GRAVITY each second; e.g. spdY 20 reaches 0
+		// after 2 s and then the ribbon drops faster.
+		float fallSpeed = spdY - GRAVITY * timer;
+		Vector3 localEulerAngles = ((Component)this).transform.localEulerAngles;
+		localEulerAngles.z += spdR;
+		((Component)this).transform.localEulerAngles = localEulerAngles;
+		Vector3 localPosition = ((Component)this).transform.localPosition;
+		localPosition.x += spdX;
+		localPosition.y += fallSpeed;
+		((Component)this).transform.localPosition = localPosition;
+		// Slowly damps the sideways drift.
+		spdX *= 0.999f;
+		// The ribbon removes itself once below -500 local units, so spawners need no cleanup.
+		if (localPosition.y < -500f)
+		{
+			Object.Destroy((Object)((Component)this).gameObject);
+		}
+	}
+}
