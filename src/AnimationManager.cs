@@ -171,12 +171,12 @@ public class AnimationManager : MonoBehaviour
             isListenerAttached = false;
     }
 
-    internal void PlayAnim(bool loop)
+    internal void PlayAnim(bool animLooping = false)
     {
         // Reset stops any running coroutine and hides all frames, so replaying starts at frame 0
         // with a single coroutine.
         Reset();
-        Loop = loop;
+        Loop = animLooping;
         FrameList[curIndex].gameObject.SetActive(true);
         playing = true;
         StartCoroutine(UpdateFrames());

@@ -17,6 +17,20 @@ public class GamePlayController : MonoBehaviour
         NOT_OUT
     }
 
+    /// <summary>
+    /// BallResult.ShowResult switches on the runs + 1: -1 (out) is OUT, 0 is DOT, 6 is SIX.
+    /// </summary>
+    public enum _SCORE_INDECATOR
+    {
+        OUT = 0,
+        DOT = 1,
+        SINGLE = 2,
+        DOUBLE = 3,
+        TRIPLE = 4,
+        FOUR = 5,
+        SIX = 7
+    }
+
 
     public float StrikerWicketPos;
     
@@ -107,7 +121,7 @@ public class GamePlayController : MonoBehaviour
             BattingUI.SetUIControlState(true);
 
             string speed = string.Empty;
-            if(Bowler.CurrentBowler.type == BowlerData._BOWLER_TYPE.FAST)
+            if(Bowler.CurrentBowler.type == BowlerAttribute.BOWLER_TYPE.FAST)
             {
                 speed = "Right Arm Fast";
             } else
@@ -159,7 +173,7 @@ public class GamePlayController : MonoBehaviour
 
         // Fast bowlers get side movement and no after-touch. Spinners get 70% speed, no side
         // movement, after-touch, and a doubled bounce factor (40–160).
-        if(Bowler.CurrentBowler.type == BowlerData._BOWLER_TYPE.FAST)
+        if(Bowler.CurrentBowler.type == BowlerAttribute.BOWLER_TYPE.FAST)
         {
             Ball.SetBowlingParameter(speedValue, sideValue, 0, bounceFactor);
         } else
@@ -227,7 +241,7 @@ public class GamePlayController : MonoBehaviour
         if (userBatting)
         {
             string speed = string.Empty;
-            if (Bowler.CurrentBowler.type == BowlerData._BOWLER_TYPE.FAST)
+            if (Bowler.CurrentBowler.type == BowlerAttribute.BOWLER_TYPE.FAST)
             {
                 speed = "Right Arm Fast";
             }
@@ -275,7 +289,7 @@ public class GamePlayController : MonoBehaviour
         float swipeDir = Mathf.Cos(degree * Mathf.Deg2Rad);
         float speedValue = Bowler.GetSpeedFactor();
 
-        if(Bowler.CurrentBowler.type == BowlerData._BOWLER_TYPE.FAST)
+        if(Bowler.CurrentBowler.type == BowlerAttribute.BOWLER_TYPE.FAST)
         {
             Ball.SetBowlingParameter(speedValue, swipeDir, 0, 2.0f);
         } else

@@ -168,6 +168,6 @@ public class ManagerScreenChallengeEnd : MonoBehaviour
 
 	public void OnRetryAdConfirm()
 	{
-		AdHelper.GetInstance().ShowRewardAd();
+		AdHelper.GetInstance().ShowRewardAd(false);
 	}
 }

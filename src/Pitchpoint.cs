@@ -34,7 +34,7 @@ public class PitchPoint :MonoBehaviour {
 		}
 
 
-		if(type==BowlerAttribute.BOWLER_TYPE.SWING)
+		if(type==BowlerAttribute.BOWLER_TYPE.FAST)
 		{
 			SwingIndecators[index].gameObject.SetActive(true);
 			// Speed above 0.8 is fast, above 0.5 medium, otherwise slow; all three tints use half
