@@ -67,6 +67,13 @@ public static class SceneKit
         return c;
     }
 
+    /// <summary>Moves wired parts into the panel that holds them in the scene.</summary>
+    public static void Inside(GameObject panel, params Component[] parts)
+    {
+        foreach (Component part in parts)
+            part.transform.SetParent(panel.transform, false);
+    }
+
     public static Sprite Sprite(string name)
     {
         Sprite s = UnityEngine.Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);

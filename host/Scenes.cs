@@ -45,7 +45,10 @@ public static class Scenes
             d.PointTable = Add<TournamentStandingPanel>(d, "PointTable", true, p => p.pointRow = Many<TeamStandingRow>(p, "pointRow", 8));
             d.KnockOutTable = Add<TournamentFinalsPanel>(d, "KnockOutTable", true, k => k.DisplayRows = Many<FinalsRow>(k, "DisplayRows", 4));
         });
+        Inside(details.TournamentComplete, details.WinnerTeamLogo, details.WinnerTeamName, details.UserFinishState);
+        Inside(details.NextMatchInfo, details.UserTeamLogo, details.UserTeamName, details.OppTeamLogo, details.OppTeamName, details.ChallengeString);
         ManagerScreenChallengeEnd result = Add<ManagerScreenChallengeEnd>(root, "ChallengeResult");
+        Inside(result.RetryConfirmAdPopup, result.BtnConfirmAd);
 
         LoadingScreen loading = Add<LoadingScreen>(root, "LoadingTimeInfo", true, l => l.LoadingText = Text(l, "LoadingText", "Loading"));
         AddTo<LoadingRotator>(loading.gameObject, r =>
@@ -55,8 +58,7 @@ public static class Scenes
         });
 
         IAPResult purchase = Add<IAPResult>(root, "PurchaseResult");
-        foreach (Component item in new Component[] { purchase.ItemImage, purchase.ItemInfo, purchase.ItemTag })
-            item.transform.SetParent(purchase.PurchaseSucess.ContentPanel.transform, false);
+        Inside(purchase.PurchaseSucess.ContentPanel, purchase.ItemImage, purchase.ItemInfo, purchase.ItemTag);
 
         PopupTransform inventory = Add<PopupTransform>(root, "PW_Inventory");
         for (int i = 0; i < (int)PowerUpData.PW_ID.TOTAL_PW; i++)

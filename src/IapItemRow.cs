@@ -11,9 +11,11 @@ public class IapItemRow : MonoBehaviour
 
     private void OnEnable()
     {
+        PriceText.text = IAPHelper.GetInstance().GetPriceString(ItemId);
     }
 
     public void OnBuyClick()
     {
+        MenuController.Instance.PurchaseResult.SetPurchaseState(IAPResult._STATE.PURCHASING, ItemId);
     }
 }

@@ -16,7 +16,7 @@ public class PowerUpRow : MonoBehaviour, IUnityAdsListener{
 
 #region MONETIZATION
 	public string ID="";
-	public string current;
+	public static string current;
 	/// <summary>
 	/// The row's game object name is its ID, checked against current in the finish callback.
 	/// </summary>

@@ -55,9 +55,11 @@ namespace UnityEngine.Advertisements
                 listener.OnUnityAdsDidFinish(placementId, ShowResult.Finished);
         }
 
+        /// <summary>A listener is registered once, however often it is added.</summary>
         public static void AddListener(IUnityAdsListener listener)
         {
-            listeners.Add(listener);
+            if (!listeners.Contains(listener))
+                listeners.Add(listener);
         }
 
         public static void RemoveListener(IUnityAdsListener listener)

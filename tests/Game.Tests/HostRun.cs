@@ -39,6 +39,24 @@ public static class HostRun
         }
     }
 
+    /// <summary>Each screen printed, from a line naming the scene's first root up to the next.</summary>
+    public static string[] Screens(string output, string root)
+    {
+        string[] parts = ("\n" + output).Split("\n" + root + "\n");
+        return parts[1..];
+    }
+
+    /// <summary>Prefs saved before a start, one "key TAB int TAB value" line each.</summary>
+    public static string PrefsWith(params (string key, int value)[] ints)
+    {
+        string prefs = NewPrefs();
+        var text = new System.Text.StringBuilder();
+        foreach (var entry in ints)
+            text.Append(entry.key).Append("\tint\t").Append(entry.value).Append('\n');
+        File.WriteAllText(prefs, text.ToString());
+        return prefs;
+    }
+
     /// <summary>The value saved under a key in the prefs file, or null.</summary>
     public static string Pref(string prefs, string key)
     {

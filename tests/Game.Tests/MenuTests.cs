@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The menu jobs, played through the host's Menu scene.</summary>
+public class MenuTests
+{
+    private const string ToMenu = "wait 4.5; ";
+
+    [Fact]
+    public void SoundChoiceIsSavedAndHoldsOnTheNextStart()
+    {
+        string prefs = HostRun.NewPrefs();
+        string output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnSound; screen; tap ManagerScreenHome.OnSound; screen; tap ManagerScreenHome.OnSound");
+        string[] screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("Menu/HomeScreen/ButtonSound [SoundOff]", screens[0]);
+        Assert.Contains("Menu/HomeScreen/ButtonSound [SoundOn]", screens[1]);
+        Assert.Equal("0", HostRun.Pref(prefs, "sound_state"));
+
+        output = HostRun.Play(prefs, ToMenu + "screen");
+        Assert.Contains("Menu/HomeScreen", output);
+        Assert.DoesNotContain("[audio] play BG_Final", output);
+    }
+
+    [Fact]
+    public void BackKeyClosesInfoThenExitBoxElseOpensExit()
+    {
+        string output = HostRun.Play(HostRun.NewPrefs(), ToMenu + "tap ManagerScreenHome.OnInfo; screen; key escape; screen; key escape; screen; key escape; screen; "
+            + "tap ManagerScreenHome.OnRateUs; tap ManagerScreenHome.OnRemoveAd; screen; tap ManagerScreenHome.OnExitConfirm; screen");
+        string[] screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("Menu/HomeScreen/InfoBox\n", screens[0]);
+        Assert.DoesNotContain("InfoBox", screens[1]);
+        Assert.DoesNotContain("ExitBox", screens[1]);
+        Assert.Contains("Menu/HomeScreen/ExitBox\n", screens[2]);
+        Assert.DoesNotContain("ExitBox", screens[3]);
+        Assert.Contains("[app] open market://details?id=test.cricket.", output);
+        Assert.Contains("Menu/PurchaseResult/Purchasing\n", screens[4]);
+        Assert.EndsWith("[app] quit\n", output);
+        Assert.Equal(5, screens.Length);
+    }
+
+    private static int Balls(string screen)
+    {
+        Match m = Regex.Match(screen, "ChallengeText \"Score (\\d+) runs from (\\d+) balls\"");
+        Assert.True(m.Success, screen);
+        return int.Parse(m.Groups[2].Value);
+    }
+
+    [Fact]
+    public void QuickChallengePicksTeamsAndPlayLoadsTheMatch()
+    {
+        string output = HostRun.Play(HostRun.NewPrefs(), ToMenu + "tap ManagerScreenHome.OnQuickChallenge; screen; "
+            + "tap QC_SelectionTeams.OnUserTeamSelect 1; tap QC_SelectionTeams.OnUserTeamSelect 0; screen; "
+            + "tap QC_SelectionTeams.OnOppTeamSelect 1; screen; tap ManagerScreenQcSelect.OnIPLHead; screen; tap ManagerScreenQcSelect.OnPlay; screen; wait 1; screen");
+        string[] screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("[ads] banner hidden", output);
+        Assert.Contains("SelectedUserName \"India\"", screens[0]);
+        Assert.Contains("SelectedOppName \"Australia\"", screens[0]);
+        Assert.Equal(0, Balls(screens[0]) % 6);
+        Assert.Contains("SelectedOppName \"Australia\"", screens[1]);
+        Assert.Contains("SelectedUserName \"India\"", screens[1]);
+        Assert.Single(Regex.Matches(output, Regex.Escape("[audio] play button_click")));
+        Assert.Contains("SelectedOppName \"Pakistan\"", screens[2]);
+        Assert.Contains("SelectedUserName \"Kolkata King Royals\"", screens[3]);
+        Assert.Contains("SelectedOppName \"Bombay Riders\"", screens[3]);
+
+        Match challenge = Regex.Match(screens[3], "ChallengeText \"Score (\\d+) runs from (\\d+) balls\"");
+        Assert.Contains("Menu/LoadingTimeInfo/T1Name \"Kolkata King Royals\"", screens[4]);
+        Assert.Contains("Menu/LoadingTimeInfo/ChallengeText \"Score " + challenge.Groups[1].Value + " runs in " + challenge.Groups[2].Value + " balls to help KKR win.\"", screens[4]);
+        Assert.Matches("T1Score \"\\d+/\\d+ \\(\\d+\\.0 Over\\)\"", screens[4]);
+        Assert.Equal(5, screens.Length);
+        Assert.Contains("[audio] play crowd_cheer_bg", output);
+    }
+
+    [Fact]
+    public void LastTenResultsMoveTheChallenge()
+    {
+        var wins = Enumerable.Range(4, 10).Select(i => ("data_" + i, 1)).ToArray();
+        string hard = HostRun.Play(HostRun.PrefsWith(wins), ToMenu + "tap ManagerScreenHome.OnQuickChallenge; screen");
+        string easy = HostRun.Play(HostRun.NewPrefs(), ToMenu + "tap ManagerScreenHome.OnQuickChallenge; screen");
+        Assert.True(Balls(hard) >= 48);
+        Assert.True(Balls(easy) <= 30);
+    }
+
+    private static List<string[]> Table(string screen)
+    {
+        var rows = new List<string[]>();
+        foreach (Match m in Regex.Matches(screen, "pointRow\\d/TeamName \"([^\"]+)\"\n.*MatchPlayed \"(\\d+)\"\n.*MatchWon \"(\\d+)\"\n.*MatchLost \"(\\d+)\"\n.*TotalPoint \"(\\d+)\"\n.*RunRate \"([-0-9.E]+)\""))
+            rows.Add(m.Groups.Values.Skip(1).Select(g => g.Value).ToArray());
+        return rows;
+    }
+
+    [Fact]
+    public void TournamentShowsNextMatchAndOrderedTableAndKeepsItPerTeam()
+    {
+        string prefs = HostRun.NewPrefs();
+        string output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; tap ManagerScreenTSelect.OnPlay; screen; tap ManagerScreenTDetails.OnKOState; screen; "
+            + "tap ManagerScreenTDetails.OnPointTable; tap ManagerScreenTDetails.OnBack; tap ManagerScreenTSelect.OnIPLHead; tap TournamentTeamSelect.OnUserTeamSelect 4; tap ManagerScreenTSelect.OnPlay; screen");
+        string[] screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("NextMatchInfo/UserTeamName \"India\"", screens[0]);
+        Assert.Contains("NextMatchInfo/OppTeamName \"SouthAfrica\"", screens[0]);
+        Assert.Matches("NextMatchInfo/ChallengeString \"Score \\d+ runs from \\d+ balls\"", screens[0]);
+        List<string[]> table = Table(screens[0]);
+        Assert.Equal(8, table.Count);
+        // Fixtures 0 and 1 come before India's first match and are played out at random.
+        Assert.Equal(4, table.Sum(r => int.Parse(r[1])));
+        Assert.Equal(2, table.Sum(r => int.Parse(r[2])));
+        for (int i = 1; i < 8; i++)
+        {
+            int wonAbove = int.Parse(table[i - 1][2]), won = int.Parse(table[i][2]);
+            Assert.True(wonAbove > won || (wonAbove == won && float.Parse(table[i - 1][5], CultureInfo.InvariantCulture) >= float.Parse(table[i][5], CultureInfo.InvariantCulture)));
+        }
+        Assert.Contains("KnockOutTable/DisplayRows0/Team1Name \"Not yet decided\"", screens[1]);
+        Assert.DoesNotContain("PointTable", screens[1]);
+        Assert.Contains("NextMatchInfo/OppTeamName \"King of Punjub\"", screens[2]);
+        Assert.Equal(2, Table(screens[2]).Sum(r => int.Parse(r[1])));
+
+        output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; screen; tap ManagerScreenTSelect.OnInternationalHead; tap ManagerScreenTSelect.OnPlay; screen");
+        screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("TournamentSelect/SelectedUserName \"Deadly Delhi\"", screens[0]);
+        Assert.Contains("TournamentSelect/IPLHeadActive", screens[0]);
+        Assert.Equal(string.Join("|", table.Select(r => string.Join(",", r))), string.Join("|", Table(screens[1]).Select(r => string.Join(",", r))));
+    }
+}
