@@ -73,16 +73,21 @@ public static class Program
 
     /// <summary>
     /// A button press: the public method on the first active component whose type name or object
-    /// name is the target, with the int argument where given.
+    /// name is the target, with the int argument where given. Where no active one has it, a hidden
+    /// one is pressed, as a Unity button reaches its target whatever the target's state.
     /// </summary>
     private static void Tap(string button, int? arg)
     {
         int dot = button.LastIndexOf('.');
-        string target = button.Substring(0, dot);
-        string method = button.Substring(dot + 1);
+        if (!Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, false) && !Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, true))
+            Console.WriteLine("no button " + button);
+    }
+
+    private static bool Tap(string target, string method, int? arg, bool includeInactive)
+    {
         foreach (GameObject root in EngineLoop.AllRoots())
         {
-            foreach (MonoBehaviour c in root.GetComponentsInChildren<MonoBehaviour>())
+            foreach (MonoBehaviour c in root.GetComponentsInChildren<MonoBehaviour>(includeInactive))
             {
                 if (c.GetType().Name != target && c.gameObject.name != target)
                     continue;
@@ -100,11 +105,11 @@ public static class Program
                     {
                         EngineLoop.OnException(e.InnerException);
                     }
-                    return;
+                    return true;
                 }
             }
         }
-        Console.WriteLine("no button " + button);
+        return false;
     }
 
     private static void Print(GameObject go, string path)

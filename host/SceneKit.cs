@@ -46,17 +46,7 @@ public static class SceneKit
         return AddTo<T>(Child(parent, name, active), setup);
     }
 
-    /// <summary>Adds a component to an object and wires its fields that are still unset.</summary>
-    public static Component AddTo(GameObject go, Type type, string name)
-    {
-        var add = typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type);
-        var c = (Component)add.Invoke(go, null);
-        if (c is Image image)
-            image.sprite = Sprite(name);
-        Wire(c);
-        return c;
-    }
-
+    /// <summary>Adds a component to an object, runs setup, then wires its fields still unset.</summary>
     public static T AddTo<T>(GameObject go, Action<T> setup = null) where T : Component
     {
         T c = go.AddComponent<T>();
@@ -125,8 +115,14 @@ public static class SceneKit
             else if (t == typeof(Transform))
                 f.SetValue(c, Child(c, f.Name).transform);
             else if (typeof(Component).IsAssignableFrom(t) && !wiring.Contains(t))
-                f.SetValue(c, AddTo(Child(c, f.Name), t, f.Name));
+                f.SetValue(c, AddTo(Child(c, f.Name), t));
         }
         wiring.RemoveAt(wiring.Count - 1);
+    }
+
+    private static Component AddTo(GameObject go, Type type)
+    {
+        var add = typeof(SceneKit).GetMethod(nameof(AddTo), 1, new[] { typeof(GameObject), typeof(Action<>).MakeGenericType(Type.MakeGenericMethodParameter(0)) });
+        return (Component)add.MakeGenericMethod(type).Invoke(null, new object[] { go, null });
     }
 }

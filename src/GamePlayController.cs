@@ -238,6 +238,12 @@ public class GamePlayController : MonoBehaviour
             return;
         }
 
+        Ball.ResetBall();
+        // Cancels a still-running StartBallCycle so its ground tween cannot fight the reset
+        // position.
+        StopAllCoroutines();
+        StartCoroutine(ResetBallCycle());
+
         if (userBatting)
         {
             string speed = string.Empty;
@@ -261,12 +267,6 @@ public class GamePlayController : MonoBehaviour
             }
             NextBallPause.ShowNextBallInfo(speed, pos, false);
         }
-
-        Ball.ResetBall();
-        // Cancels a still-running StartBallCycle so its ground tween cannot fight the reset
-        // position.
-        StopAllCoroutines();
-        StartCoroutine(ResetBallCycle());
     }
 
     internal void LoadMenu()

@@ -79,6 +79,7 @@ namespace UnityEngine
         public static void Frame()
         {
             frameCount++;
+            Input.BeginFrame();
             Time.deltaTime = FrameTime;
             Time.timeAsDouble += FrameTime;
             if (pendingScene != null)
@@ -114,7 +115,6 @@ namespace UnityEngine
                 Lifecycle.DestroyNow(obj);
             pendingDestroy.Clear();
             behaviours.RemoveAll(mb => mb.destroyed);
-            Input.EndFrame();
         }
 
         /// <summary>Runs frames until the given simulated seconds have passed or the program quits.</summary>
@@ -151,13 +151,13 @@ namespace UnityEngine
         /// <summary>One touch that the next frame sees.</summary>
         public static void QueueTouch(TouchPhase phase, Vector2 position)
         {
-            Input.touches.Add(new Touch { phase = phase, position = position });
+            Input.queuedTouches.Add(new Touch { phase = phase, position = position });
         }
 
         /// <summary>A key released in the next frame.</summary>
         public static void QueueKeyUp(KeyCode key)
         {
-            Input.keysUp.Add(key);
+            Input.queuedKeysUp.Add(key);
         }
     }
 
@@ -195,20 +195,27 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
+    /// <summary>Holds what the last frame saw until the next frame begins.</summary>
     public static class Input
     {
-        internal static readonly List<Touch> touches = new List<Touch>();
-        internal static readonly List<KeyCode> keysUp = new List<KeyCode>();
+        private static readonly List<Touch> touches = new List<Touch>();
+        private static readonly List<KeyCode> keysUp = new List<KeyCode>();
+        internal static readonly List<Touch> queuedTouches = new List<Touch>();
+        internal static readonly List<KeyCode> queuedKeysUp = new List<KeyCode>();
 
         public static bool simulateMouseWithTouches { get; set; }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
-        internal static void EndFrame()
+        internal static void BeginFrame()
         {
             touches.Clear();
+            touches.AddRange(queuedTouches);
+            queuedTouches.Clear();
             keysUp.Clear();
+            keysUp.AddRange(queuedKeysUp);
+            queuedKeysUp.Clear();
         }
     }
 

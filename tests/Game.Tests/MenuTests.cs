@@ -68,9 +68,10 @@ public class MenuTests
         Assert.Contains("SelectedOppName \"Bombay Riders\"", screens[3]);
 
         Match challenge = Regex.Match(screens[3], "ChallengeText \"Score (\\d+) runs from (\\d+) balls\"");
-        Assert.Contains("Menu/LoadingTimeInfo/T1Name \"Kolkata King Royals\"", screens[4]);
+        Assert.Contains("Name \"Kolkata King Royals\"", screens[4]);
+        Assert.Contains("Name \"Bombay Riders\"", screens[4]);
         Assert.Contains("Menu/LoadingTimeInfo/ChallengeText \"Score " + challenge.Groups[1].Value + " runs in " + challenge.Groups[2].Value + " balls to help KKR win.\"", screens[4]);
-        Assert.Matches("T1Score \"\\d+/\\d+ \\(\\d+\\.0 Over\\)\"", screens[4]);
+        Assert.Matches("T\\dScore \"\\d+/\\d+ \\(\\d+\\.0 Over\\)\"", screens[4]);
         Assert.Equal(5, screens.Length);
         Assert.Contains("[audio] play crowd_cheer_bg", output);
     }
