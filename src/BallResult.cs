@@ -128,8 +128,7 @@ public class BallResult : MonoBehaviour
 
             case (int)GamePlayController._SCORE_INDECATOR.SIX:
                 SoundHelper.GetInstance().PlaySFX(SoundHelper.SOUND_FILE_ID.SFX_CROWD_CHEER);
-                // A six plays the same commentary clip as a four.
-                Commentry.GetInstance().PlayCommentry(Commentry._COMMENTRY_ID.SOUND_FOUR);
+                Commentry.GetInstance().PlayCommentry(Commentry._COMMENTRY_ID.SOUND_SIX);
                 BoundaryBg.gameObject.SetActive(true);
                 ResIcon.sprite = AllResultSprite[5];
                 ResIcon.gameObject.SetActive(true);

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 /// <summary>The rules the match rests on, through ChallengeManager as the scripts call it.</summary>
@@ -84,6 +85,32 @@ public class ChallengeRulesTests
             Assert.Equal(TeamData._TEAM_IDS.CSK, league.battingTeamId);
             Assert.Equal(TeamData._TEAM_IDS.MI, league.bowlingTeamId);
             Assert.True(league.isTournament);
+        }
+    }
+
+    [Fact]
+    public void ResultScreenShowsThisAttemptAndItsMargin()
+    {
+        (bool firstInnings, int wickets, string margin)[] cases = { (true, 0, "By 2 Runs"), (false, 3, "By 6 Wickets"), (false, 8, "By 1 Wicket") };
+        EngineLoop.RegisterScene("Menu", Scenes.BuildMenu);
+        foreach (var c in cases)
+        {
+            ChallengeManager manager = ChallengeManager.GetInstance();
+            manager.SetCurActiveChallenge(new ChallengeManager._ChallengeDataBundle
+            {
+                runsToMake = 30, ballToFace = 2, currentRun = 0, currentBall = 12, currentWicket = c.wickets, isFirstInnings = c.firstInnings,
+                battingTeamId = TeamData._TEAM_IDS.INDIA, bowlingTeamId = TeamData._TEAM_IDS.NEPAL, challengeID = ChallengeManager.MATCH_TYPE.QUICK_CHALLENGE
+            });
+            manager.UpdateScore(0, false);
+            manager.UpdateScore(0, true);
+            EngineLoop.LoadScene("Menu");
+            EngineLoop.Frame();
+            ManagerScreenChallengeEnd end = EngineLoop.SceneRoots()[0].GetComponentsInChildren<ManagerScreenChallengeEnd>()[0];
+            Assert.Equal("0", end.RunsMade.text);
+            Assert.Equal("2", end.BallsFaced.text);
+            Assert.Equal("1", end.Wickets.text);
+            Assert.Equal("Nepal", end.WinnerName.text);
+            Assert.Equal(c.margin, end.MatchResult.text);
         }
     }
 }

@@ -103,14 +103,18 @@ public class MatchTests
     [Fact]
     public void BoundaryIsFourAfterABounceAndSixOnTheFull()
     {
-        string four = Last(7, Face + "; wait 4.14; " + Straight + "; wait 2.5; screen");
+        string output = HostRun.Play(HostRun.NewPrefs(), Face + "; wait 4.14; " + Straight + "; wait 2.5; screen", 7);
+        string four = HostRun.Screens(output, "Game").Last();
+        Assert.Matches("\\[audio\\] play (That's a magnificent|O what a shot)\n", output);
         Assert.Contains("ResIcon [AllResultSprite4]", four);
         Assert.Contains("BallCycleFeedBack/BoundaryBg", four);
         Assert.DoesNotContain("SixDist", four);
         Assert.Equal(10, Count(four, "ParticlaEmmitingSystem/PF_Ribbon"));
         Assert.Contains("FooterManager/Score \"15/1\"", four);
 
-        string six = Last(40, Face + "; wait 4.08; swipe 540 900 563 1349; wait 2; screen");
+        output = HostRun.Play(HostRun.NewPrefs(), Face + "; wait 4.08; swipe 540 900 563 1349; wait 2; screen", 40);
+        string six = HostRun.Screens(output, "Game").Last();
+        Assert.Matches("\\[audio\\] play (That was a huge|And that's a SIX|That one's over|That is hit in the air|A massive one)\n", output);
         Assert.Contains("ResIcon [AllResultSprite5]", six);
         Assert.Contains("SixDistBox/SixDist \"61.77 m\"", six);
         Assert.Equal(20, Count(six, "ParticlaEmmitingSystem/PF_Ribbon"));
@@ -258,17 +262,45 @@ public class MatchTests
         Assert.Contains("pitchPoint/SpinIndecators", screens[1]);
     }
 
+    private static float ConnectOffset(string drag)
+    {
+        string output = HostRun.Play(HostRun.NewPrefs(), ToGame + "; tap LoadingScreen.OnScreenTap; " + drag + "tap NextBallInfo.OnFaceBowler; wait 4.14; " + Straight + "; wait 1", 7);
+        string line = output.Split('\n').First(l => l.StartsWith("[log] Ball connect offset: "));
+        return float.Parse(line.Substring(27), System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    [Fact]
+    public void DraggingMovesTheBatsmanWithinItsRange()
+    {
+        string drag = "touch began 500 300; tap MovementControl.OnDragBatsman; touch moved 600 300; tap MovementControl.OnDragBatsman; ";
+        float still = ConnectOffset("");
+        Assert.Equal(still - 100, ConnectOffset(drag + "touch ended 600 300; tap MovementControl.OnDragEnd; "), 2);
+        // Past 160 the last position within range holds.
+        Assert.Equal(still - 100, ConnectOffset(drag + "touch moved 700 300; tap MovementControl.OnDragBatsman; "), 2);
+    }
+
     [Fact]
     public void InningsEndsOnTheTargetAndTheMenuOpensOnTheResult()
     {
         // Nine runs from six balls: two super-shot sixes.
         string superShot = "tap HUDManager.OnSuperShot; tap NextBallInfo.OnFaceBowler; wait ";
-        string output = HostRun.Play(HostRun.NewPrefs(), ToGame + "; tap LoadingScreen.OnScreenTap; " + superShot + "4.2; " + Straight
-            + "; wait 8; " + superShot + "2.2; " + Straight + "; wait 8; screen", 19);
+        string prefs = HostRun.NewPrefs();
+        string output = HostRun.Play(prefs, ToGame + "; tap LoadingScreen.OnScreenTap; " + superShot + "4.2; " + Straight
+            + "; wait 8; " + superShot + "2.2; " + Straight + "; wait 8; screen; tap ManagerScreenChallengeEnd.OnContinue; screen", 19);
         Assert.Contains("[ads] show video", output);
-        string menu = HostRun.Screens(output, "Menu").Last();
-        Assert.Contains("Menu/ChallengeResult/ResultHead [WinSprite]", menu);
-        Assert.Contains("Menu/ChallengeResult/RunsMade \"12\"", menu);
-        Assert.Contains("Menu/ChallengeResult/BallsFaced \"2\"", menu);
+        string[] menu = HostRun.Screens(output, "Menu")[^2..];
+        Assert.Contains("Menu/ChallengeResult/ResultHead [WinSprite]", menu[0]);
+        Assert.Contains("Menu/ChallengeResult/RunsMade \"12\"", menu[0]);
+        Assert.Contains("Menu/ChallengeResult/BallsFaced \"2\"", menu[0]);
+        Assert.Contains("Menu/ChallengeResult/Wickets \"0\"", menu[0]);
+        Assert.Contains("Menu/ChallengeResult/WinnerName \"India\"", menu[0]);
+        Assert.Contains("Menu/ChallengeResult/LoserName \"Australia\"", menu[0]);
+        Assert.Matches("Menu/ChallengeResult/MatchResult \"By \\d+ Runs\"", menu[0]);
+        Assert.Contains("Menu/ChallengeResult/ContinueButton", menu[0]);
+        Assert.DoesNotContain("RetrySet", menu[0]);
+        Assert.Equal("1", HostRun.Pref(prefs, "data_13"));
+        // A quick challenge is cleared, and home opens.
+        Assert.Contains("Menu/HomeScreen\n", menu[1]);
+        Assert.DoesNotContain("ChallengeResult", menu[1]);
     }
 }

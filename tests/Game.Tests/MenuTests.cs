@@ -125,4 +125,57 @@ public class MenuTests
         Assert.Contains("TournamentSelect/IPLHeadActive", screens[0]);
         Assert.Equal(string.Join("|", table.Select(r => string.Join(",", r))), string.Join("|", Table(screens[1]).Select(r => string.Join(",", r))));
     }
+
+    /// <summary>India's first tournament match (6 balls), let go by with no shot and lost.</summary>
+    public const string TournamentLoss = "wait 4.5; tap ManagerScreenHome.OnTournament; tap ManagerScreenTSelect.OnPlay; tap ManagerScreenTDetails.OnPlay; wait 1; "
+        + "tap LoadingScreen.OnScreenTap; tap NextBallInfo.OnFaceBowler; wait 8; tap NextBallInfo.OnFaceBowler; wait 8; tap NextBallInfo.OnFaceBowler; "
+        + "wait 8; tap NextBallInfo.OnFaceBowler; wait 8; tap NextBallInfo.OnFaceBowler; wait 8; tap NextBallInfo.OnFaceBowler; wait 8";
+
+    [Fact]
+    public void TournamentResultMovesTheTableOnAndResetStartsAgain()
+    {
+        string prefs = HostRun.PrefsWith(("data_13", 1));
+        string output = HostRun.Play(prefs, TournamentLoss + "; screen; tap ManagerScreenChallengeEnd.OnContinue; screen; "
+            + "tap ManagerScreenTDetails.OnReset; screen; tap ManagerScreenTDetails.OnResetConfirm; screen; tap ManagerScreenTSelect.OnPlay; screen", 7);
+        string[] screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("ChallengeResult/ResultHead [LoseSprite]", screens[0]);
+        Assert.Contains("ChallengeResult/RunsMade \"0\"", screens[0]);
+        Assert.Contains("ChallengeResult/BallsFaced \"6\"", screens[0]);
+        Assert.Contains("ChallengeResult/WinnerName \"SouthAfrica\"", screens[0]);
+        Assert.Contains("ChallengeResult/LoserName \"India\"", screens[0]);
+        Assert.Matches("ChallengeResult/MatchResult \"By \\d+ (Runs|Wickets)\"", screens[0]);
+        Assert.Contains("ChallengeResult/RetrySet", screens[0]);
+        Assert.DoesNotContain("ContinueButton", screens[0]);
+        // The loss joins the last ten: the old newest moves one older.
+        Assert.Equal("1", HostRun.Pref(prefs, "data_12"));
+        Assert.Equal("0", HostRun.Pref(prefs, "data_13"));
+
+        // Fixtures 0, 1, the user's 2 and 3 are played; India meets Pakistan next.
+        List<string[]> table = Table(screens[1]);
+        Assert.Equal(8, table.Sum(r => int.Parse(r[1])));
+        Assert.Contains(table, r => r[0] == "India" && r[1] == "1" && r[3] == "1");
+        Assert.Contains(table, r => r[0] == "SouthAfrica" && r[2] == "1");
+        Assert.Contains("NextMatchInfo/OppTeamName \"Pakistan\"", screens[1]);
+        Assert.Contains("Menu/TournamentDetail/ResetConfirmation", screens[2]);
+        Assert.Contains("Menu/TournamentSelect", screens[3]);
+        Assert.Equal(4, Table(screens[4]).Sum(r => int.Parse(r[1])));
+        Assert.Contains("NextMatchInfo/OppTeamName \"SouthAfrica\"", screens[4]);
+    }
+
+    [Fact]
+    public void FinishedTournamentShowsTheWinnerAndReset()
+    {
+        string[] texts = { "You Finished LEAGUE STAGE With IND", "You Reached ELIMINATION STAGE With IND", "You Reached SEMIFINAL With IND", "You Finished RUNNER UP With IND", "You Hold the Title !!" };
+        for (int state = 0; state < texts.Length; state++)
+        {
+            string prefs = HostRun.PrefsWith(("plTournamentWon8", 1), ("plTournamentFinishState8", state), ("plTournamentWonTeam8", state == 4 ? 8 : 9));
+            string screen = HostRun.Screens(HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; tap ManagerScreenTSelect.OnPlay; screen"), "Menu")[0];
+            Assert.Contains("TournamentComplete/UserFinishState \"" + texts[state] + "\"", screen);
+            Assert.Contains("TournamentComplete/WinnerTeamName \"" + (state == 4 ? "India" : "Australia") + "\"", screen);
+            Assert.Contains("Menu/TournamentDetail/BtnReset", screen);
+            Assert.DoesNotContain("BtnEnter", screen);
+            Assert.DoesNotContain("NextMatchInfo", screen);
+            Assert.Contains("Menu/TournamentDetail/KnockOutTable", screen);
+        }
+    }
 }

@@ -92,4 +92,19 @@ public class RewardsAndStoreTests
         EngineLoop.Frame();
         Assert.True(ads.CheckRewardAvailable());
     }
+
+    [Fact]
+    public void RetryAfterATournamentLossReplaysFromTheCopyKeptBeforePlay()
+    {
+        string output = HostRun.Play(HostRun.NewPrefs(), MenuTests.TournamentLoss.Replace("tap ManagerScreenTDetails.OnPlay;", "screen; tap ManagerScreenTDetails.OnPlay;")
+            + "; tap ManagerScreenChallengeEnd.OnRetry; screen; tap ManagerScreenChallengeEnd.OnRetryAdConfirm; screen; wait 1; tap LoadingScreen.OnScreenTap; screen", 7);
+        string[] screens = HostRun.Screens(output, "Menu");
+        string before = Regex.Match(screens[0], "ChallengeString \"([^\"]+)\"").Groups[1].Value;
+        Assert.Contains("ChallengeResult/RetryConfirmAdPopup/BtnConfirmAd\n", screens[1]);
+        Assert.Contains("[ads] show rewardedVideo", output);
+        Assert.DoesNotContain("ChallengeResult", screens[2]);
+        Assert.Contains("Menu/LoadingTimeInfo/ChallengeText \"" + before.Replace("from", "in") + " to help IND win.\"", screens[2]);
+        string game = HostRun.Screens(output, "Game").Last();
+        Assert.Contains("FooterManager/InfoString \"" + before + "\"", game);
+    }
 }
