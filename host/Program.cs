@@ -22,7 +22,14 @@ public static class Program
         {
             if (line.Trim() == "quit")
                 break;
-            Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            try
+            {
+                Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                Console.WriteLine("bad command: " + line);
+            }
             EngineLoop.Frame();
         }
         // Unity writes the preferences when the program quits.

@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>The maximum is included.</summary>
         public static float Range(float min, float max)
         {
-            return min + (float)(source.NextDouble() * (max - min));
+            return min + (float)(source.Next() / (double)(int.MaxValue - 1) * (max - min));
         }
     }
 
