@@ -29,7 +29,7 @@ namespace UnityEngine.Advertisements
     {
         private static readonly List<IUnityAdsListener> listeners = new List<IUnityAdsListener>();
 
-        public static bool isInitialized { get; private set; }
+        private static bool isInitialized;
 
         public static void Initialize(string gameId)
         {

@@ -17,7 +17,7 @@ namespace UnityEngine
     {
         private static Dictionary<string, (string type, string value)> entries;
 
-        public static string FilePath
+        private static string FilePath
         {
             get
             {
@@ -57,11 +57,6 @@ namespace UnityEngine
             return Entries.TryGetValue(key, out var e) && e.type == "float" ? float.Parse(e.value, CultureInfo.InvariantCulture) : defaultValue;
         }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Entries.TryGetValue(key, out var e) && e.type == "string" ? e.value : defaultValue;
-        }
-
         public static void SetInt(string key, int value) { Entries[key] = ("int", value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Entries[key] = ("float", value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Entries[key] = ("string", value); }
@@ -72,12 +67,6 @@ namespace UnityEngine
             foreach (var pair in Entries)
                 text.Append(Escape(pair.Key)).Append('\t').Append(pair.Value.type).Append('\t').Append(Escape(pair.Value.value)).Append('\n');
             File.WriteAllText(FilePath, text.ToString());
-        }
-
-        /// <summary>Forgets what was read, so the next use reads the file again (a new start).</summary>
-        public static void Reload()
-        {
-            entries = null;
         }
 
         private static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }

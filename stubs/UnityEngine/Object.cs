@@ -114,8 +114,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         private readonly RectTransform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -226,11 +224,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Vector3 localEulerAngles;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
@@ -250,11 +244,6 @@ namespace UnityEngine
                 return localScale;
             Vector3 s = parentTransform.WorldScale();
             return new Vector3(localScale.x * s.x, localScale.y * s.y, localScale.z * s.z);
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
         }
 
         /// <summary>
