@@ -2,13 +2,17 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>Ads, rewards, the power-up inventory and the store rows, through the host's Menu scene.</summary>
 public class RewardsAndStoreTests
 {
     private const string ToMenu = "wait 4.5; ";
+
+    static RewardsAndStoreTests()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", HostRun.NewPrefs());
+    }
 
     [Fact]
     public void RewardAdGrantsOneRandomPowerUpAndShowsItsIcon()
@@ -70,7 +74,6 @@ public class RewardsAndStoreTests
     [Fact]
     public void RewardPowerUpsFallInTheirBands()
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", HostRun.NewPrefs());
         var counts = new int[(int)PowerUpData.PW_ID.TOTAL_PW];
         for (int i = 0; i < 10000; i++)
             counts[(int)PowerUpData.GetInstance().GetRewardPowerUp()]++;
@@ -82,13 +85,25 @@ public class RewardsAndStoreTests
         Assert.All(counts, c => Assert.True(c > 0));
     }
 
-    [Fact]
-    public void NoRewardAdUntilOneIsReady()
+    private static int PowerUpTotal()
     {
-        AdHelper ads = AdHelper.GetInstance();
+        return Enumerable.Range(0, (int)PowerUpData.PW_ID.TOTAL_PW).Sum(i => PowerUpData.GetInstance().GetPowerUpCount((PowerUpData.PW_ID)i));
+    }
+
+    [Fact]
+    public void AShownRewardAdIsUnavailableUntilTheNextFrameSeesItReady()
+    {
+        EngineLoop.RegisterScene("Menu", Scenes.BuildMenu);
+        EngineLoop.LoadScene("Menu");
         EngineLoop.Frame();
+        AdHelper ads = AdHelper.GetInstance();
+        Assert.True(ads.CheckRewardAvailable());
+        int total = PowerUpTotal();
+        ads.ShowRewardAd(true);
         Assert.False(ads.CheckRewardAvailable());
-        Advertisement.Initialize("test");
+        // Not ready: nothing is shown or granted.
+        ads.ShowRewardAd(true);
+        Assert.Equal(total + 1, PowerUpTotal());
         EngineLoop.Frame();
         Assert.True(ads.CheckRewardAvailable());
     }
