@@ -21,10 +21,9 @@ namespace UnityEngine
         internal static long frameCount;
 
         /// <summary>The length of one frame in simulated seconds.</summary>
-        public static float FrameTime = 0.02f;
+        private const float FrameTime = 0.02f;
 
         public static bool QuitRequested { get; internal set; }
-        public static string ActiveScene { get; private set; }
 
         /// <summary>Called with each exception a script throws; Unity logs it and goes on.</summary>
         public static Action<Exception> OnException = e => Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
@@ -56,7 +55,6 @@ namespace UnityEngine
                 if (!go.keptOnLoad)
                     Lifecycle.DestroyNow(go);
             }
-            ActiveScene = name;
             sceneBuilders[name]();
         }
 
