@@ -86,8 +86,25 @@ public static class Program
     private static void Tap(string button, int? arg)
     {
         int dot = button.LastIndexOf('.');
-        if (!Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, false) && !Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, true))
+        if (!Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, false) && !Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, true)
+            && !(button.EndsWith(".SetActive") && arg.HasValue && SetActive(button.Substring(0, dot), arg.Value != 0)))
             Console.WriteLine("no button " + button);
+    }
+
+    /// <summary>A button's inspector event that hides or shows an object found by its name.</summary>
+    private static bool SetActive(string name, bool active)
+    {
+        foreach (GameObject root in EngineLoop.AllRoots())
+        {
+            foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+            {
+                if (t.gameObject.name != name)
+                    continue;
+                t.gameObject.SetActive(active);
+                return true;
+            }
+        }
+        return false;
     }
 
     private static bool Tap(string target, string method, int? arg, bool includeInactive)
@@ -131,6 +148,8 @@ public static class Program
         Image image = go.GetComponent<Image>();
         if (image != null && image.sprite != null)
             line.Append(" [").Append(image.sprite.name).Append(']');
+        if (image != null && image.fillAmount < 1f)
+            line.Append(" fill ").Append(image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
         Button button = go.GetComponent<Button>();
         if (button != null && !button.interactable)
             line.Append(" (not interactable)");

@@ -38,7 +38,7 @@ public static class Scenes
         TeamLists(quick.IPLPanel.userList, quick.IPLPanel.oppList, TeamData._TEAM_IDS.KKR, TeamData._TEAM_IDS.SRH);
         AddTo<BorderEmitter>(quick.InternationalPanel.userList.GetComponentsInChildren<LogoIconSelection>(true)[0].SelectionGlow);
         ManagerScreenTSelect select = Add<ManagerScreenTSelect>(root, "TournamentSelect");
-        TeamLists(select.InternationalPanel.userList, null, TeamData._TEAM_IDS.INDIA, TeamData._TEAM_IDS.NEPAL);
+        TeamLists(select.InternationalPanel.userList, null, TeamData._TEAM_IDS.INDIA, TeamData._TEAM_IDS.NEWZEALAND);
         TeamLists(select.IPLPanel.userList, null, TeamData._TEAM_IDS.KKR, TeamData._TEAM_IDS.SRH);
         ManagerScreenTDetails details = Add<ManagerScreenTDetails>(root, "TournamentDetail", true, d =>
         {
@@ -116,9 +116,11 @@ public static class Scenes
         for (int pass = 0; pass < (oppList == null ? 1 : 2); pass++)
         {
             GameObject list = pass == 0 ? userList : oppList;
-            for (int id = (int)first + pass; id <= (int)last; id++)
+            // The opponent list starts from the second team and ends with the first.
+            int count = (int)last - (int)first + 1;
+            for (int i = pass; i < count + pass; i++)
             {
-                var team = (TeamData._TEAM_IDS)id;
+                var team = (TeamData._TEAM_IDS)((int)first + i % count);
                 Add<LogoIconSelection>(list, "Team_" + team, true, l =>
                 {
                     l.ThisTeam = team;

@@ -54,7 +54,7 @@ public class MenuTests
     {
         string output = HostRun.Play(HostRun.NewPrefs(), ToMenu + "tap ManagerScreenHome.OnQuickChallenge; screen; "
             + "tap QC_SelectionTeams.OnUserTeamSelect 1; tap QC_SelectionTeams.OnUserTeamSelect 0; screen; "
-            + "tap QC_SelectionTeams.OnOppTeamSelect 1; screen; tap ManagerScreenQcSelect.OnIPLHead; screen; tap ManagerScreenQcSelect.OnPlay; screen; wait 1; screen");
+            + "tap QC_SelectionTeams.OnOppTeamSelect 1; screen; tap QC_SelectionTeams.OnUserTeamSelect 3; tap QC_SelectionTeams.OnOppTeamSelect 8; screen; tap ManagerScreenQcSelect.OnIPLHead; screen; tap ManagerScreenQcSelect.OnPlay; screen; wait 1; screen");
         string[] screens = HostRun.Screens(output, "Menu");
         Assert.Contains("[ads] banner hidden", output);
         Assert.Contains("SelectedUserName \"India\"", screens[0]);
@@ -62,17 +62,19 @@ public class MenuTests
         Assert.Equal(0, Balls(screens[0]) % 6);
         Assert.Contains("SelectedOppName \"Australia\"", screens[1]);
         Assert.Contains("SelectedUserName \"India\"", screens[1]);
-        Assert.Single(Regex.Matches(output, Regex.Escape("[audio] play button_click")));
+        Assert.Equal(3, Regex.Matches(output, Regex.Escape("[audio] play button_click")).Count);
         Assert.Contains("SelectedOppName \"Pakistan\"", screens[2]);
-        Assert.Contains("SelectedUserName \"Kolkata King Royals\"", screens[3]);
-        Assert.Contains("SelectedOppName \"Bombay Riders\"", screens[3]);
+        Assert.Contains("SelectedUserName \"SouthAfrica\"", screens[3]);
+        Assert.Contains("SelectedOppName \"India\"", screens[3]);
+        Assert.Contains("SelectedUserName \"Kolkata King Royals\"", screens[4]);
+        Assert.Contains("SelectedOppName \"Bombay Riders\"", screens[4]);
 
-        Match challenge = Regex.Match(screens[3], "ChallengeText \"Score (\\d+) runs from (\\d+) balls\"");
-        Assert.Contains("Name \"Kolkata King Royals\"", screens[4]);
-        Assert.Contains("Name \"Bombay Riders\"", screens[4]);
-        Assert.Contains("Menu/LoadingTimeInfo/ChallengeText \"Score " + challenge.Groups[1].Value + " runs in " + challenge.Groups[2].Value + " balls to help KKR win.\"", screens[4]);
-        Assert.Matches("T\\dScore \"\\d+/\\d+ \\(\\d+\\.0 Over\\)\"", screens[4]);
-        Assert.Equal(5, screens.Length);
+        Match challenge = Regex.Match(screens[4], "ChallengeText \"Score (\\d+) runs from (\\d+) balls\"");
+        Assert.Contains("Name \"Kolkata King Royals\"", screens[5]);
+        Assert.Contains("Name \"Bombay Riders\"", screens[5]);
+        Assert.Contains("Menu/LoadingTimeInfo/ChallengeText \"Score " + challenge.Groups[1].Value + " runs in " + challenge.Groups[2].Value + " balls to help KKR win.\"", screens[5]);
+        Assert.Matches("T\\dScore \"\\d+/\\d+ \\(\\d+\\.0 Over\\)\"", screens[5]);
+        Assert.Equal(6, screens.Length);
         Assert.Contains("[audio] play crowd_cheer_bg", output);
     }
 
@@ -119,11 +121,14 @@ public class MenuTests
         Assert.Contains("NextMatchInfo/OppTeamName \"King of Punjub\"", screens[2]);
         Assert.Equal(2, Table(screens[2]).Sum(r => int.Parse(r[1])));
 
-        output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; screen; tap ManagerScreenTSelect.OnInternationalHead; tap ManagerScreenTSelect.OnPlay; screen");
+        output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; screen; tap ManagerScreenTSelect.OnInternationalHead; tap ManagerScreenTSelect.OnPlay; screen; "
+            + "tap ManagerScreenTDetails.OnBack; tap TournamentTeamSelect.OnUserTeamSelect 7; tap ManagerScreenTSelect.OnPlay; screen");
         screens = HostRun.Screens(output, "Menu");
         Assert.Contains("TournamentSelect/SelectedUserName \"Deadly Delhi\"", screens[0]);
         Assert.Contains("TournamentSelect/IPLHeadActive", screens[0]);
         Assert.Equal(string.Join("|", table.Select(r => string.Join(",", r))), string.Join("|", Table(screens[1]).Select(r => string.Join(",", r))));
+        Assert.Contains("NextMatchInfo/UserTeamName \"Newzealand\"", screens[2]);
+        Assert.Contains("NextMatchInfo/OppTeamName \"Bangladesh\"", screens[2]);
     }
 
     /// <summary>India's first tournament match (6 balls), let go by with no shot and lost.</summary>
