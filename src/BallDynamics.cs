@@ -297,8 +297,8 @@ public class BallDynamics : MonoBehaviour {
 
         Vector3 sc = Vector3.one;
         // Trail nodes shrink with screen height, as Set3DScale does for the ball.
-        sc.x = (1-ballPos.y/100.0f) * GamePlayController.GetInstance().ScaleFactor100p;
-        sc.y = (1 - ballPos.y / 100.0f) * GamePlayController.GetInstance().ScaleFactor100p;
+        sc.x = 1-ballPos.y/100.0f * GamePlayController.GetInstance().ScaleFactor100p;
+        sc.y = 1 - ballPos.y / 100.0f * GamePlayController.GetInstance().ScaleFactor100p;
         trail.transform.localScale = sc;
         // Faster balls leave longer trails; the factor decays 5% per bounce.
         trail.GetComponent<TrailNode>().StayTime *= this.ballSpeedFactor;
@@ -588,8 +588,6 @@ public class BallDynamics : MonoBehaviour {
 		pitchPoint.gameObject.SetActive (true);
 
 		Vector3 sc = Vector3.one;
-		// Operator precedence applies the scale factor to y/100 only, so this scaling differs from
-		// createTrailNode.
 		sc.x = 1-pitch_pos.y/100.0f * GamePlayController.GetInstance().ScaleFactor100p;
 		sc.y = 1 - pitch_pos.y / 100.0f * GamePlayController.GetInstance().ScaleFactor100p;
 

@@ -184,7 +184,7 @@ public class BatsmanManager : MonoBehaviour, AnimEventListener
                     curBatsmanAnim = LoftedShots[5];
                     curAnim = _BATSMAN_ANIM_ID.LOFTED_FLICK;
                 }
-                else if ((degree >= 200f && degree < 270f) || (degree <= -110f && degree > -160f))
+                else if ((degree >= 200f && degree < 270f) || (degree <= -90f && degree > -160f))
                 {
                     curBatsmanAnim = LoftedShots[6];
                     curAnim = _BATSMAN_ANIM_ID.LOFTED_SWEEP;
@@ -227,7 +227,7 @@ public class BatsmanManager : MonoBehaviour, AnimEventListener
                     curBatsmanAnim = NormalShots[5];
                     curAnim = _BATSMAN_ANIM_ID.NORMAL_FLICK;
                 }
-                else if ((degree >= 200f && degree < 270f) || (degree <= -110f && degree > -160f))
+                else if ((degree >= 200f && degree < 270f) || (degree <= -90f && degree > -160f))
                 {
                     curBatsmanAnim = NormalShots[6];
                     curAnim = _BATSMAN_ANIM_ID.NORMAL_SWEEP;

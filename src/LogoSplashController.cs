@@ -54,9 +54,9 @@ public class LogoSplashController : MonoBehaviour
 				while (enumerator.MoveNext())
 				{
 					XmlNode data = (XmlNode)enumerator.Current;
-					// A child without name or value attributes throws, and the catch abandons
-					// every entry still unread.
-					ProcessSaveData(data.Name, data.Attributes["name"].Value, data.Attributes["value"].Value);
+					// A child without a name attribute throws, and the catch abandons every entry
+					// still unread. A string holds its value as the element's text.
+					ProcessSaveData(data.Name, data.Attributes["name"].Value, data.Attributes["value"] != null ? data.Attributes["value"].Value : data.InnerText);
 				}
 			}
 			finally

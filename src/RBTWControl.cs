@@ -146,9 +146,9 @@ public class RBTWControl : MonoBehaviour
 			RunStatusButton.sprite = CancelRun;
 			isTakingRun = true;
 			isGoingBack = false;
-			// Speeds are signed by direction: a striker right of centre, or a third run starting,
-			// means heading back the other way, so every speed flips together.
-			if (Batsman.transform.localPosition.x > 0f || runCount == 2)
+			// Speeds are signed by direction: where their sign disagrees with the striker's end (a
+			// striker right of centre heads back the other way), every speed flips together.
+			if ((Batsman.transform.localPosition.x > 0f) != (speed < 0f))
 			{
 				speed *= -1f;
 				groundSpeedStriker.x *= -1f;

@@ -94,10 +94,18 @@ public class TeamData
     };
 
     /// <summary>
-    /// Each row is a pair of numbers. The first nine commented rows follow the international order,
-    /// not _TEAM_IDS order.
+    /// Each row is a pair of numbers, in _TEAM_IDS order: the eight league rows first, then the
+    /// commented international rows.
     /// </summary>
     public static float[,] TeamStrengthList = {
+        {90,80},
+        {88,84},
+        {80,82},
+        {86,90},
+        {85,85},
+        {86,82},
+        {78,80},
+        {82,92},
         {81,91}, //INDIA
         {85,83}, //AUS
         {92,84}, //PAK
@@ -107,14 +115,6 @@ public class TeamData
         {82,80}, //BANGLADSH
         {84,88}, //NZ
         {20,20}, //NEPAL
-        {90,80},
-        {88,84},
-        {80,82},
-        {86,90},
-        {85,85},
-        {86,82},
-        {78,80},
-        {82,92},
     };
 
     internal static Dictionary<string, Sprite> BattingAnimFrameRefs = new Dictionary<string, Sprite>();

@@ -77,6 +77,12 @@ public class MatchTests
             + Run + "; wait 1.5; screen");
         Assert.Contains("ResIcon [AllResultSprite0]", back);
         Assert.Contains("FooterManager/Score \"11/1\"", back);
+
+        // A new run after one run and a turn-back still needs running, and counts one run.
+        string[] again = Screens(7, Face + "; " + Grounded + "; wait 4.2; swipe 540 500 300 820; wait 0.5; " + Run + "; tap RBTWControl.OnRunState; wait 0.3; "
+            + "tap RBTWControl.OnRunState; wait 0.4; tap RBTWControl.OnRunState; wait 0.1; screen; wait 3; screen");
+        Assert.Contains("Rbtw/RunStatusButton [CancelRun]", again[0]);
+        Assert.Contains("FooterManager/Score \"13/1\"", again[1]);
     }
 
     [Fact]
@@ -141,14 +147,14 @@ public class MatchTests
         string[] screens = Screens(7, Face + "; swipe 540 900 940 1000; wait 0.76; screen; swipe 540 900 590 1300; wait 0.76; screen; "
             + "wait 0.4; swipe 540 900 140 900; wait 0.76; screen; tap BattingControl.SetShotButtonStateSwitch; screen; "
             + "swipe 540 900 540 1300; wait 0.76; screen; tap BattingControl.SetShotButtonStateSwitch; screen; "
-            + "swipe 540 900 340 550; wait 0.1; screen");
+            + "swipe 540 900 479 550; wait 0.1; screen");
         Assert.Contains("Batsman/LoftedShots0/Frame", screens[0]);
         Assert.Contains("Batsman/LoftedShots2/Frame", screens[1]);
         Assert.Contains("Batsman/LoftedShots5/Frame", screens[2]);
         Assert.Contains("BattingUI/ShotTypeButton [DefenseSprite]", screens[3]);
         Assert.Contains("Batsman/DefenseShots1/Frame", screens[4]);
         Assert.Contains("BattingUI/ShotTypeButton [GroundSprite]", screens[5]);
-        // −120°, a negative angle, is the sweep's band.
+        // −100°, a negative angle, is the sweep's band.
         Assert.Contains("Batsman/NormalShots6/Frame", screens[6]);
     }
 

@@ -100,9 +100,12 @@ public class MenuTests
     public void TournamentShowsNextMatchAndOrderedTableAndKeepsItPerTeam()
     {
         string prefs = HostRun.NewPrefs();
-        string output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; tap ManagerScreenTSelect.OnPlay; screen; tap ManagerScreenTDetails.OnKOState; screen; "
+        string output = HostRun.Play(prefs, ToMenu + "tap ManagerScreenHome.OnTournament; screen; tap ManagerScreenTSelect.OnPlay; screen; tap ManagerScreenTDetails.OnKOState; screen; "
             + "tap ManagerScreenTDetails.OnPointTable; tap ManagerScreenTDetails.OnBack; tap ManagerScreenTSelect.OnIPLHead; tap TournamentTeamSelect.OnUserTeamSelect 4; tap ManagerScreenTSelect.OnPlay; screen");
         string[] screens = HostRun.Screens(output, "Menu");
+        Assert.Contains("TournamentSelect/BarBat [BarBat] fill 0.81", screens[0]);
+        Assert.Contains("TournamentSelect/BarBowl [BarBowl] fill 0.91", screens[0]);
+        screens = screens.Skip(1).ToArray();
         Assert.Contains("NextMatchInfo/UserTeamName \"India\"", screens[0]);
         Assert.Contains("NextMatchInfo/OppTeamName \"SouthAfrica\"", screens[0]);
         Assert.Matches("NextMatchInfo/ChallengeString \"Score \\d+ runs from \\d+ balls\"", screens[0]);

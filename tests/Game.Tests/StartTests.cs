@@ -27,7 +27,7 @@ public class StartTests
         string folder = "/data/data/" + identifier + "/shared_prefs/";
         Directory.CreateDirectory(folder);
         File.WriteAllText(folder + "Cocos2dxPrefsFile.xml", "<?xml version='1.0' encoding='utf-8' standalone='yes' ?>\n<map>\n"
-            + "<int name=\"data_4\" value=\"1\" />\n<boolean name=\"music\" value=\"false\" />\n<float name=\"speed\" value=\"1.5\" />\n</map>\n");
+            + "<string name=\"player\">Sam</string>\n<int name=\"data_4\" value=\"1\" />\n<boolean name=\"music\" value=\"false\" />\n<float name=\"speed\" value=\"1.5\" />\n</map>\n");
         try
         {
             string prefs = HostRun.NewPrefs();
@@ -36,6 +36,7 @@ public class StartTests
             Assert.Equal("1", HostRun.Pref(prefs, "data_4"));
             Assert.Equal("0", HostRun.Pref(prefs, "music"));
             Assert.Equal("1.5", HostRun.Pref(prefs, "speed"));
+            Assert.Equal("Sam", HostRun.Pref(prefs, "player"));
 
             File.WriteAllText(folder + "Cocos2dxPrefsFile.xml", "<map><int name=\"data_4\" value=\"0\" /></map>");
             output = HostRun.Play(prefs, "wait 0.1; screen", identifier: identifier);
