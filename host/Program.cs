@@ -86,8 +86,9 @@ public static class Program
     private static void Tap(string button, int? arg)
     {
         int dot = button.LastIndexOf('.');
-        if (!Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, false) && !Tap(button.Substring(0, dot), button.Substring(dot + 1), arg, true)
-            && !(button.EndsWith(".SetActive") && arg.HasValue && SetActive(button.Substring(0, dot), arg.Value != 0)))
+        string target = button.Substring(0, dot), method = button.Substring(dot + 1);
+        if (!Tap(target, method, arg, false) && !Tap(target, method, arg, true)
+            && !(method == "SetActive" && arg.HasValue && SetActive(target, arg.Value != 0)))
             Console.WriteLine("no button " + button);
     }
 
