@@ -169,12 +169,15 @@ public class AdHelper : MonoBehaviour, IUnityAdsListener
     }
     public void OnUnityAdsDidFinish(string placementId, ShowResult result)
     {
-        // Only a Finished result grants the reward. Skipped and Failed results just log.
+        // Only the rewarded placement is answered, and its end removes the listener whatever the
+        // result. Only a Finished result grants the reward. Skipped and Failed results just log.
+        if (placementId != UnityAdsIntegration.placementRewardId)
+            return;
+        Advertisement.RemoveListener(this);
         if (result == ShowResult.Finished)
         {
             Debug.Log("Video completed - Offer a reward to the player");
             MenuController.Instance.RewardPowerUpReceived(isRewardedPowerUp);
-            Advertisement.RemoveListener(this);
         }
         else if (result == ShowResult.Skipped)
         {

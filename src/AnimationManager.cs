@@ -152,6 +152,7 @@ public class AnimationManager : MonoBehaviour
         }
 
         //Exited loop
+        playing = false;
         curIndex = totalFrames-1;
         // A non-looping play ends with the last frame left visible and one cycle-end event.
         FrameList[curIndex].gameObject.SetActive(true);

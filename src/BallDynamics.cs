@@ -167,6 +167,9 @@ public class BallDynamics : MonoBehaviour {
 					GamePlayController.GetInstance ().HudElements.ShowBallResult (GamePlayController.GetInstance ().BattingUI.Rbtw.Runs, GamePlayController._OUT_TYPE.NOT_OUT, 0,0f);
 				
 				GamePlayController.GetInstance ().BattingUI.Rbtw.StopRBTW ();
+				BallState = BALL_STATE.INVISIBLE;
+				Ball.SetActive (false);
+				Shadow.SetActive (false);
 				return;
 			} 
 			else 

@@ -24,6 +24,10 @@ public class BorderEmitter : MonoBehaviour {
         R1.transform.localScale = Vector3.one;
         R2.transform.localScale = Vector3.one;
         R2.gameObject.SetActive (false);
+        R1.gameObject.SetActive (true);
+        Color C = R1.color;
+        C.a = 1f;
+        R1.color = C;
     }
 
     void Update () {
@@ -52,9 +56,7 @@ public class BorderEmitter : MonoBehaviour {
         }
 
         if (R2.gameObject.activeInHierarchy) {
-            // R2 grows ten times faster per frame than R1 (0.3 against 0.03), so the two rings do
-            // not expand alike.
-            Vector3 S = Vector3.Lerp (R2.transform.localScale, finalScale, 30 * 0.01f);
+            Vector3 S = Vector3.Lerp (R2.transform.localScale, finalScale, 3f * 0.01f);
             R2.transform.localScale = S;
             Color C = R2.color;
             C.a -= fadeSpeed;

@@ -71,6 +71,7 @@ public class ChallengeManager
     public int challengeLostCoin;
 
     private int lastBallRun; //Required if last ball is cancelled
+    private int lastBallRunsToMake;
     private bool lastBallOut;
     #endregion
     #region Main Functions
@@ -263,7 +264,7 @@ public class ChallengeManager
         curActiveChallenge.currentRun = curActiveChallenge.currentRun - lastBallRun;
         curActiveChallenge.currentBall = curActiveChallenge.currentBall - 1;
         curActiveChallenge.ballToFace = curActiveChallenge.ballToFace + 1;
-        curActiveChallenge.runsToMake = curActiveChallenge.runsToMake + lastBallRun;
+        curActiveChallenge.runsToMake = lastBallRunsToMake;
 
         if (lastBallOut)
             curActiveChallenge.currentWicket = curActiveChallenge.currentWicket - 1;
@@ -345,6 +346,7 @@ public class ChallengeManager
 
     public void UpdateScore(int runs, bool isOut)
     {
+        lastBallRunsToMake = curActiveChallenge.runsToMake;
         curActiveChallenge.currentRun = curActiveChallenge.currentRun + runs;
         curActiveChallenge.currentBall = curActiveChallenge.currentBall + 1;
         curActiveChallenge.ballToFace = curActiveChallenge.ballToFace - 1;

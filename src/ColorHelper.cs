@@ -38,7 +38,8 @@ public class ColorHelper {
         mypixle = changeColor(mypixle, target);
         mytexture.SetPixels(mypixle);
         mytexture.Apply();
-        return Sprite.Create(mytexture, root.rect, root.pivot);
+        // Sprite.Create takes the pivot normalised to the rect; root.pivot is in pixels.
+        return Sprite.Create(mytexture, root.rect, new Vector2(root.pivot.x / root.rect.width, root.pivot.y / root.rect.height));
 
     }
 
@@ -79,11 +80,12 @@ public class ColorHelper {
     }
 
     /// <summary>
-    /// Hue is compared on a 0-1 scale with a 0.05 window that wraps around 0 and 1; saturation is
-    /// compared against the base value as given.
+    /// Hue and saturation are compared on a 0-1 scale, each with a 0.05 window that wraps around 0
+    /// and 1.
     /// </summary>
     static bool hueInRange(_ColorSet c, float h, float s){
         float nX = c.hue / 360f;
+        float nS = c.saturation / 100f;
 
         float low1 = nX + RANGE;
         if (low1 > 1)
@@ -92,10 +94,10 @@ public class ColorHelper {
         if(high1<0)
             high1++;
 
-        float low2 = c.saturation + RANGE;
+        float low2 = nS + RANGE;
         if(low2>1)
             low2--;
-        float high2 = c.saturation - RANGE;
+        float high2 = nS - RANGE;
         if(high2<0)
             high2++;
 

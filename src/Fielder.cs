@@ -274,6 +274,7 @@ public class Fielder : MonoBehaviour, AnimEventListener
                 // Direction is cast to an index, so every clip array must follow the _DIRECTION_ID
                 // order.
                 curAnimation = IdleAnimations[(int)tempId];
+                curAnimation.transform.localPosition = this.transform.localPosition;
                 curAnimation.PlayAnim(false);                
                 break;
             case FieldingAttribute._FIELDER_ANIM_TYPE.RUNNING:

@@ -187,11 +187,11 @@ public class FielderManager : MonoBehaviour
         {
             //ball is out so doesnt matter much
             //still find a proper guy
-            if (allPositions.Count > 0)
+            if (allPositions != null && allPositions.Count > 0)
             {
                 int tempId = 0;
-                // Takes the nearest fielder to the last simulated point, but the runner still
-                // heads for proFld, the first point.
+                // Takes the nearest fielder to the last simulated point and sends it there.
+                proFld = allPositions[allPositions.Count - 1];
                 minDist = Vector2.Distance(AllFielders[tempId].transform.localPosition, allPositions[allPositions.Count-1].Position);
                 for (int i = 1; i < AllFielders.Length; i++)
                 {

@@ -487,7 +487,6 @@ public class GamePlayController : MonoBehaviour
     /// </summary>
     internal bool CheckPositionOutOfBoundary(Vector2 pos)
     {
-        pos.y -= GroundOrigin.y;
         float _toret = (Mathf.Pow(pos.x - GroundOrigin.x, 2) / Mathf.Pow(GroundSize.x, 2)) +
             (Mathf.Pow(pos.y - GroundOrigin.y, 2) / Mathf.Pow(GroundSize.y, 2));
         return _toret > 1;

@@ -526,6 +526,7 @@ public class IPLTournament
             // After the final no match follows, and the knockout lists are left as they were.
             isCompletePlaying = true;
             PlayerPrefs.SetInt("plTournamentWon"+s,1);
+            PlayerPrefs.SetInt("updatedIndex"+s,59);
             if (win)
             {
                 PlayerPrefs.SetInt("plTournamentWonTeam" + s, team);
@@ -650,8 +651,9 @@ public class IPLTournament
 		
 		PlayerPrefs.SetInt("updatedIndex"+s, currentPlayedIndex);
 
-		// For index 60 no branch below matches, so tournamentChallenge keeps whatever it held
-		// before being set active.
+		// Index 60 schedules no match for the user.
+		if (nextTarget == 60)
+			return false;
 		float completePer = (float)(nextTarget) / (float)59;
         // create new challenge
         if (nextTarget < 56)

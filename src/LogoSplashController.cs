@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
@@ -128,7 +129,7 @@ public class LogoSplashController : MonoBehaviour
 		else if (dataType.Equals("float"))
 		{
 			float v;
-			float.TryParse(val, out v);
+			float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out v);
 			PlayerPrefs.SetFloat(key, v);
 		}
 		else

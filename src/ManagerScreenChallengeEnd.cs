@@ -111,10 +111,15 @@ public class ManagerScreenChallengeEnd : MonoBehaviour
 				MatchResult.text = "By " + runsTouch + " Run";
 			}
 		}
+		else if (!result.isUserWin)
+		{
+			// A lost chase goes to the bowling side by the runs still needed.
+			int runsShort = result.challengeData.runsToMake;
+			MatchResult.text = "By " + runsShort + ((runsShort > 1) ? " Runs" : " Run");
+		}
 		else
 		{
-			// In the second innings the margin is wickets left out of 10, e.g. 7 down gives "By 3
-			// Wickets".
+			// A won chase is by the wickets left out of 10, e.g. 7 down gives "By 3 Wickets".
 			int wicketsLeft = 10 - result.challengeData.currentWicket;
 			if (wicketsLeft > 1)
 			{

@@ -121,6 +121,7 @@ public class MenuController : MonoBehaviour
                 break;
             case _MENU_STATE.TOURNAMENT_STATUS:
                 currentScreen = TournamentDetail.gameObject;
+                Ads.hideAdmobBanner();
                 // Table and next-challenge data are set before the bracket data and before the
                 // screen is activated.
                 TournamentDetail.PointTable.SetPointTable(IPLTournament.GetInstance().UserTeam);

@@ -61,6 +61,7 @@ public class PopupTransform : MonoBehaviour {
 	{
 		ContentPanel.transform.localPosition = StartPosContent;
 		isTransformDone = false;
+		isPopupHidden = false;
 		Color col=BgPatch.color;
 		col.a= 0;
 		BgPatch.color=col;
@@ -94,7 +95,6 @@ public class PopupTransform : MonoBehaviour {
 			{
 				localpos = TargetPos;
 				isTransformDone = true;
-				isPopupHidden = false;
 				timeDisplaced = 0;
 			}
 			ContentPanel.transform.localPosition = localpos;

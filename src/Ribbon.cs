@@ -16,9 +16,8 @@ public class Ribbon : MonoBehaviour
 
 	private void Awake()
 	{
-		// The int overload of Random.Range excludes its maximum, so only 0 to 3 occur and the cyan
-		// case is never picked.
-		int colorIndex = Random.Range(0, 4);
+		// The int overload of Random.Range excludes its maximum, so 0 to 4 picks one of five colours.
+		int colorIndex = Random.Range(0, 5);
 		RibbonImage = ((Component)this).gameObject.GetComponent<Image>();
 		switch (colorIndex)
 		{

@@ -202,11 +202,12 @@ public class SwipeControl : MonoBehaviour
 
     private void OnTouchEnd(Vector2 point)
     {
-        if (!shotSwipeEnable || GamePlayController.GetInstance().GamePaused || GamePlayController.GetInstance().Batsman.isPlayingShot || GamePlayController.GetInstance().CheckBallHit)
+        if (!shotSwipeEnable || GamePlayController.GetInstance().Batsman.isPlayingShot)
             return;
 
-        // A shot fires only if the move stage passed the 10 px threshold.
-        if (isPressed && !GamePlayController.GetInstance().GamePaused)
+        // A shot fires only if the move stage passed the 10 px threshold; a lift while paused or
+        // once the ball-hit check has started only clears the swipe.
+        if (isPressed && !GamePlayController.GetInstance().GamePaused && !GamePlayController.GetInstance().CheckBallHit)
         {
             swipeEnd = point;
             swipeLength = Vector2.Distance(swipeEnd, swipeStart);

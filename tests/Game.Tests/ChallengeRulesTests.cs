@@ -68,6 +68,12 @@ public class ChallengeRulesTests
         manager.ReverseLastBall();
         Assert.Equal(3, manager.GetWicketCount());
         Assert.Equal(12, manager.CurrentChallenge.ballToFace);
+
+        // A last ball that scores more than were needed gives back only what was needed.
+        manager = Start(3, 12, 0);
+        manager.UpdateScore(6, false);
+        manager.ReverseLastBall();
+        Assert.Equal(3, manager.CurrentChallenge.runsToMake);
     }
 
     [Fact]
@@ -91,14 +97,18 @@ public class ChallengeRulesTests
     [Fact]
     public void ResultScreenShowsThisAttemptAndItsMargin()
     {
-        (bool firstInnings, int wickets, string margin)[] cases = { (true, 0, "By 2 Runs"), (false, 3, "By 6 Wickets"), (false, 8, "By 1 Wicket") };
+        // A lost chase goes to the bowling side by runs; a won one by the wickets left.
+        (bool firstInnings, int runsToMake, int wickets, string winner, string margin)[] cases =
+        {
+            (true, 30, 0, "Nepal", "By 2 Runs"), (false, 30, 3, "Nepal", "By 30 Runs"), (false, 0, 3, "India", "By 6 Wickets"), (false, 0, 8, "India", "By 1 Wicket")
+        };
         EngineLoop.RegisterScene("Menu", Scenes.BuildMenu);
         foreach (var c in cases)
         {
             ChallengeManager manager = ChallengeManager.GetInstance();
             manager.SetCurActiveChallenge(new ChallengeManager._ChallengeDataBundle
             {
-                runsToMake = 30, ballToFace = 2, currentRun = 0, currentBall = 12, currentWicket = c.wickets, isFirstInnings = c.firstInnings,
+                runsToMake = c.runsToMake, ballToFace = 2, currentRun = 0, currentBall = 12, currentWicket = c.wickets, isFirstInnings = c.firstInnings,
                 battingTeamId = TeamData._TEAM_IDS.INDIA, bowlingTeamId = TeamData._TEAM_IDS.NEPAL, challengeID = ChallengeManager.MATCH_TYPE.QUICK_CHALLENGE
             });
             manager.UpdateScore(0, false);
@@ -109,7 +119,7 @@ public class ChallengeRulesTests
             Assert.Equal("0", end.RunsMade.text);
             Assert.Equal("2", end.BallsFaced.text);
             Assert.Equal("1", end.Wickets.text);
-            Assert.Equal("Nepal", end.WinnerName.text);
+            Assert.Equal(c.winner, end.WinnerName.text);
             Assert.Equal(c.margin, end.MatchResult.text);
         }
     }

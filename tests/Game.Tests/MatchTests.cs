@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -308,5 +309,33 @@ public class MatchTests
         // A quick challenge is cleared, and home opens.
         Assert.Contains("Menu/HomeScreen\n", menu[1]);
         Assert.DoesNotContain("ChallengeResult", menu[1]);
+    }
+
+    [Fact]
+    public void SwipeLiftedWhilePausedIsClearedAndALaterTapPlaysNoShot()
+    {
+        string[] screens = Screens(7, Face + "; touch began 540 500; touch moved 540 1000; tap GamePlayController.OnGamePause; touch ended 540 1000; "
+            + "tap PauseScreen.OnResume; screen; touch began 540 500; touch ended 540 500; wait 0.3; screen");
+        Assert.DoesNotContain("SwipwBatting/loftedArrowShadow", screens[0]);
+        Assert.DoesNotContain("SwipwBatting/arrow_d90", screens[0]);
+        Assert.DoesNotMatch("Batsman/\\w+Shots\\d/Frame", screens[1]);
+    }
+
+    [Fact]
+    public void FieldersIdleWhereTheyStandAndTheRopeFollowsTheGroundOrigin()
+    {
+        EngineLoop.RegisterScene("Game", GameScene.Build);
+        EngineLoop.LoadScene("Game");
+        EngineLoop.Frame();
+        foreach (Fielder fielder in EngineLoop.SceneRoots()[0].GetComponentsInChildren<Fielder>())
+        {
+            AnimationManager idle = fielder.IdleAnimations.Single(a => a.GetComponentsInChildren<FrameManager>().Length > 0);
+            Assert.Equal(fielder.transform.localPosition, idle.transform.localPosition);
+        }
+
+        GamePlayController game = GamePlayController.GetInstance();
+        game.GroundOrigin = new Vector2(0, 500);
+        Assert.False(game.CheckPositionOutOfBoundary(new Vector2(0, -850)));
+        Assert.True(game.CheckPositionOutOfBoundary(new Vector2(0, 1950)));
     }
 }

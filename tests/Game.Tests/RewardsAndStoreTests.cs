@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>Ads, rewards, the power-up inventory and the store rows, through the host's Menu scene.</summary>
@@ -50,12 +51,15 @@ public class RewardsAndStoreTests
         Assert.Equal("11", HostRun.Pref(prefs, "PW_Count_9"));
         Assert.Equal("3", HostRun.Pref(prefs, "PW_Count_8"));
 
-        output = HostRun.Play(prefs, ToMenu + "screen; tap MenuController.OpenInventory; wait 1; screen; tap PW_Inventory.OnClosePopUp; wait 1; screen");
+        output = HostRun.Play(prefs, ToMenu + "screen; tap MenuController.OpenInventory; wait 1; screen; tap PW_Inventory.OnClosePopUp; wait 1; screen; "
+            + "tap MenuController.OpenInventory; tap PW_Inventory.OnClosePopUp; wait 2; screen");
         screens = HostRun.Screens(output, "Menu");
         Assert.DoesNotContain("PW_Inventory", screens[0]);
         Assert.Contains("Row_SUPER_SHOT/CountText \"11\"", screens[1]);
         Assert.Contains("Row_SUPER_SHOT/CounterLabel \"3\"", screens[1]);
         Assert.DoesNotContain("PW_Inventory", screens[2]);
+        // Closed while still sliding in, it still slides out.
+        Assert.DoesNotContain("PW_Inventory", screens[3]);
     }
 
     [Fact]
@@ -106,6 +110,12 @@ public class RewardsAndStoreTests
         Assert.Equal(total + 1, PowerUpTotal());
         EngineLoop.Frame();
         Assert.True(ads.CheckRewardAvailable());
+
+        // A skipped reward ad grants nothing, nor does a later interstitial's finish.
+        Advertisement.AddListener(ads);
+        ads.OnUnityAdsDidFinish(UnityAdsIntegration.placementRewardId, ShowResult.Skipped);
+        ads.ShowInterstitialAd();
+        Assert.Equal(total + 1, PowerUpTotal());
     }
 
     [Fact]

@@ -52,6 +52,10 @@ public class TournamentRulesTests
         Assert.False(t.UpdateResult(0, true));
         AssertFinished(t, IPLTournament._FINISH_STATE.CHAMPION);
         Assert.Equal(TeamData._TEAM_IDS.KKR, t.GetWinnerTeam());
+        // Once the final is played, no result changes the champion.
+        t.InitTournament(0);
+        Assert.False(t.UpdateResult(0, false));
+        AssertFinished(t, IPLTournament._FINISH_STATE.CHAMPION);
 
         // Q1 lost: on to Q2 against the E1 winner, which is lost too.
         t = Knockouts(1, new[] { 1, 0 }, new[] { 2, 3 });
@@ -97,7 +101,7 @@ public class TournamentRulesTests
         t.InitTournament(4);
         Assert.Equal(TeamData._TEAM_IDS.MI, ChallengeManager.GetInstance().tournamentChallenge.bowlingTeamId);
 
-        t.UpdateResult(4, false);
+        Assert.False(t.UpdateResult(4, false));
         Assert.Equal(14, t.MatchPlayed[4]);
         Assert.Equal(1, t.MatchLost[4]);
         Assert.Equal(10, t.MatchWon[1]);
