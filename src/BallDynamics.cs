@@ -294,7 +294,7 @@ public class BallDynamics : MonoBehaviour {
 
 	private void createTrailNode(Vector3 ballPos,Vector3 actualBallPos)
     {
-        GameObject trail = Instantiate(pf_trail) as GameObject;
+        GameObject trail = Instantiate(pf_trail);
         trail.transform.SetParent(GamePlayController.GetInstance().FieldGround.transform, false);
         trail.transform.localPosition = this.curBallLinearPos + actualBallPos;
 

@@ -78,7 +78,7 @@ public class BallResult : MonoBehaviour
     /// </summary>
     internal void ShowResult(int scoreIndecator, GamePlayController._OUT_TYPE outType, float dist)
     {
-        if (isResultShowing == true)
+        if (isResultShowing)
         {
             return;
         }

@@ -479,7 +479,7 @@ public class BatsmanManager : MonoBehaviour, AnimEventListener
         }
         // The super-shot power-up removes the penalty and forces a connection, but the direction
         // deflection already added stays.
-        if (GamePlayController.GetInstance().HudElements.PowerUpUI.CheckActive(PowerUpData.PW_ID.SUPER_SHOT) == true)
+        if (GamePlayController.GetInstance().HudElements.PowerUpUI.CheckActive(PowerUpData.PW_ID.SUPER_SHOT))
         {
             offsetMult = 0f;
             data.shouldConnect = true;

@@ -390,7 +390,7 @@ public class ChallengeManager
 
         // isValid stays false while play continues. challengeData is a copy taken at this moment.
         _ResultBundle resBundle = new _ResultBundle() { isValid = false, isUserWin = false, challengeData = curActiveChallenge };
-        if (challengeOver == true)
+        if (challengeOver)
         {
             resBundle.isValid = true;
             resBundle.isUserWin = isChallengeWon;

@@ -436,7 +436,7 @@ public class IPLTournament
             // The user is not in E1, so the E1 winner is drawn at random in both outcomes below.
             currentPlayedIndex = 57; // next is E1
             int wonTeam = Random.Range(0,100);
-            if(win == true)
+            if(win)
             {
                 // The Q1 winner goes straight to the final and the loser drops to Q2 slot 0.
                 FinalTeams[0] = (TeamData._TEAM_IDS)team;

@@ -27,7 +27,7 @@ public class LoadingRotator : MonoBehaviour
 	/// </summary>
 	private void FixedUpdate()
 	{
-		if (base.gameObject.activeInHierarchy)
+		if (gameObject.activeInHierarchy)
 		{
 			Vector3 rota = RotaeImage.transform.localEulerAngles;
 			rota.z += 5f;

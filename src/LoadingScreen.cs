@@ -32,7 +32,7 @@ public class LoadingScreen : MonoBehaviour
 	{
 		if (!LoadingDone)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -61,7 +61,7 @@ public class LoadingScreen : MonoBehaviour
 		// scale shrinks by 0.2.
 		float scaleSpeed = 0.2f / animSec * Time.fixedDeltaTime;
 		float fadeSpeed = 0.8f / animSec * Time.fixedDeltaTime;
-		while (base.gameObject.activeInHierarchy)
+		while (gameObject.activeInHierarchy)
 		{
 			rot.z -= 5f;
 			LoadingCircle.transform.localEulerAngles = rot;
@@ -133,7 +133,7 @@ public class LoadingScreen : MonoBehaviour
 	{
 		if (LoadingDone)
 		{
-			base.transform.parent.gameObject.SetActive(false);
+			transform.parent.gameObject.SetActive(false);
 			GamePlayController.GetInstance().HudElements.PowerUpUI.UpdatePowerUpUsed();
 			GamePlayController.GetInstance().InitiateNextBall();
 		}

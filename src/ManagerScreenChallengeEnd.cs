@@ -36,7 +36,7 @@ public class ManagerScreenChallengeEnd : MonoBehaviour
 	private void Awake()
 	{
 		RetryConfirmAdPopup.SetActive(false);
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void Start()
@@ -168,7 +168,7 @@ public class ManagerScreenChallengeEnd : MonoBehaviour
 	{
 		ChallengeManager.GetInstance().SetChallengeData(ChallengeManager.GetInstance().CurrentChallengeBackUp);
 		MenuController.Instance.InitiateLoadingGame();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void OnRetryAdConfirm()

@@ -102,6 +102,6 @@ public class ManagerScreenQcSelect : MonoBehaviour
 		ChallengeManager.GetInstance().SetChallengeData(ChallengeManager.GetInstance().quickChallenge);
 		ChallengeManager.GetInstance().SetCurActiveChallenge(ChallengeManager.GetInstance().quickChallenge);
 		MenuController.Instance.InitiateLoadingGame();
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

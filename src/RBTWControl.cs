@@ -115,7 +115,7 @@ public class RBTWControl : MonoBehaviour
 		if (isTakingRun)
 		{
 			RunStatusButton.sprite = TakeRun;
-			((Component)RunStatusButton).gameObject.SetActive(false);
+			RunStatusButton.gameObject.SetActive(false);
 			isTakingRun = false;
 			isGoingBack = true;
 			StrikerAnim.Reset();
@@ -212,11 +212,11 @@ public class RBTWControl : MonoBehaviour
 			// longer be cancelled after halfway.
 			if (movePos.x >= 0f && movePos.x < speed && speed > 0f)
 			{
-				((Component)RunStatusButton).gameObject.SetActive(false);
+				RunStatusButton.gameObject.SetActive(false);
 			}
 			else if (movePos.x <= 0f && movePos.x > speed && speed < 0f)
 			{
-				((Component)RunStatusButton).gameObject.SetActive(false);
+				RunStatusButton.gameObject.SetActive(false);
 			}
 			// Arrival is clamped to the crease position so an overshooting step never leaves the
 			// batsman past it.
@@ -224,7 +224,7 @@ public class RBTWControl : MonoBehaviour
 			{
 				movePos.x = hudRunnerPos.x;
 				isTakingRun = false;
-				((Component)RunStatusButton).gameObject.SetActive(true);
+				RunStatusButton.gameObject.SetActive(true);
 				RunStatusButton.sprite = TakeRun;
 				runCount++;
 				groundSpeedStriker = Vector2.zero;
@@ -246,7 +246,7 @@ public class RBTWControl : MonoBehaviour
 			{
 				movePos.x = hudStrikerPos.x;
 				isTakingRun = false;
-				((Component)RunStatusButton).gameObject.SetActive(true);
+				RunStatusButton.gameObject.SetActive(true);
 				RunStatusButton.sprite = TakeRun;
 				runCount++;
 				StrikerAnim.Reset();
@@ -267,7 +267,7 @@ public class RBTWControl : MonoBehaviour
 				{
 					runnerMovePos.x = hudStrikerPos.x;
 					isTakingRun = false;
-					((Component)RunStatusButton).gameObject.SetActive(true);
+					RunStatusButton.gameObject.SetActive(true);
 					RunStatusButton.sprite = TakeRun;
 					runCount++;
 					groundSpeedStriker = Vector2.zero;
@@ -287,7 +287,7 @@ public class RBTWControl : MonoBehaviour
 				{
 					runnerMovePos.x = hudRunnerPos.x;
 					isTakingRun = false;
-					((Component)RunStatusButton).gameObject.SetActive(true);
+					RunStatusButton.gameObject.SetActive(true);
 					RunStatusButton.sprite = TakeRun;
 					runCount++;
 					StrikerAnim.Reset();
@@ -333,7 +333,7 @@ public class RBTWControl : MonoBehaviour
 			{
 				movePos.x = hudStrikerPos.x;
 				isGoingBack = false;
-				((Component)RunStatusButton).gameObject.SetActive(true);
+				RunStatusButton.gameObject.SetActive(true);
 				RunStatusButton.sprite = TakeRun;
 				StrikerAnim.Reset();
 				RunnerAnim.Reset();
@@ -349,7 +349,7 @@ public class RBTWControl : MonoBehaviour
 			{
 				movePos.x = hudRunnerPos.x;
 				isGoingBack = false;
-				((Component)RunStatusButton).gameObject.SetActive(true);
+				RunStatusButton.gameObject.SetActive(true);
 				RunStatusButton.sprite = TakeRun;
 				StrikerAnim.Reset();
 				RunnerAnim.Reset();
@@ -367,7 +367,7 @@ public class RBTWControl : MonoBehaviour
 				{
 					movePosRunner.x = hudRunnerPos.x;
 					isGoingBack = false;
-					((Component)RunStatusButton).gameObject.SetActive(true);
+					RunStatusButton.gameObject.SetActive(true);
 					RunStatusButton.sprite = TakeRun;
 					StrikerAnim.Reset();
 					RunnerAnim.Reset();
@@ -383,7 +383,7 @@ public class RBTWControl : MonoBehaviour
 				{
 					movePosRunner.x = hudStrikerPos.x;
 					isGoingBack = false;
-					((Component)RunStatusButton).gameObject.SetActive(true);
+					RunStatusButton.gameObject.SetActive(true);
 					RunStatusButton.sprite = TakeRun;
 					StrikerAnim.Reset();
 					RunnerAnim.Reset();
@@ -418,7 +418,7 @@ public class RBTWControl : MonoBehaviour
 			StrikerAnim.PauseAnim();
 			RunnerAnim.PauseAnim();
 		}
-		((Component)RunStatusButton).gameObject.SetActive(false);
+		RunStatusButton.gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -444,7 +444,7 @@ public class RBTWControl : MonoBehaviour
 		RunnerAnim.Reset();
 		RunnerAnim = RunnerStand;
 		RunnerAnim.PlayAnim(animLooping: false);
-		((Component)RunStatusButton).gameObject.SetActive(true);
-		base.gameObject.SetActive(false);
+		RunStatusButton.gameObject.SetActive(true);
+		gameObject.SetActive(false);
 	}
 }

@@ -18,23 +18,23 @@ public class Ribbon : MonoBehaviour
 	{
 		// The int overload of Random.Range excludes its maximum, so 0 to 4 picks one of five colours.
 		int colorIndex = Random.Range(0, 5);
-		RibbonImage = ((Component)this).gameObject.GetComponent<Image>();
+		RibbonImage = GetComponent<Image>();
 		switch (colorIndex)
 		{
 		case 0:
-			((Graphic)RibbonImage).color = Color.red;
+			RibbonImage.color = Color.red;
 			break;
 		case 1:
-			((Graphic)RibbonImage).color = Color.green;
+			RibbonImage.color = Color.green;
 			break;
 		case 2:
-			((Graphic)RibbonImage).color = Color.blue;
+			RibbonImage.color = Color.blue;
 			break;
 		case 3:
-			((Graphic)RibbonImage).color = Color.yellow;
+			RibbonImage.color = Color.yellow;
 			break;
 		case 4:
-			((Graphic)RibbonImage).color = Color.cyan;
+			RibbonImage.color = Color.cyan;
 			break;
 		}
 		spdX = Random.Range(-10f, 10f);
@@ -44,7 +44,7 @@ public class Ribbon : MonoBehaviour
 		float scale = Random.Range(0.8f, 1.5f);
 		localScale.x = scale;
 		localScale.y = scale;
-		((Component)this).transform.localScale = localScale;
+		transform.localScale = localScale;
 	}
 
 	private void FixedUpdate()
@@ -53,19 +53,19 @@ public class Ribbon : MonoBehaviour
 		// Simple projectile: upward speed falls by GRAVITY each second; e.g. spdY 20 reaches 0
 		// after 2 s and then the ribbon drops faster.
 		float fallSpeed = spdY - GRAVITY * timer;
-		Vector3 localEulerAngles = ((Component)this).transform.localEulerAngles;
+		Vector3 localEulerAngles = transform.localEulerAngles;
 		localEulerAngles.z += spdR;
-		((Component)this).transform.localEulerAngles = localEulerAngles;
-		Vector3 localPosition = ((Component)this).transform.localPosition;
+		transform.localEulerAngles = localEulerAngles;
+		Vector3 localPosition = transform.localPosition;
 		localPosition.x += spdX;
 		localPosition.y += fallSpeed;
-		((Component)this).transform.localPosition = localPosition;
+		transform.localPosition = localPosition;
 		// Slowly damps the sideways drift.
 		spdX *= 0.999f;
 		// The ribbon removes itself once below -500 local units, so spawners need no cleanup.
 		if (localPosition.y < -500f)
 		{
-			Object.Destroy((Object)((Component)this).gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

@@ -32,7 +32,7 @@ public class TrailNode : MonoBehaviour
             return;
         }
 
-        if (this.isPopped == false)
+        if (!this.isPopped)
         {
             Color tempColor = this.effectImage.color;
             // Fades in four times faster than it fades out: 0.4 per step reaches full alpha in

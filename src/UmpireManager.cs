@@ -24,7 +24,7 @@ public class UmpireManager : MonoBehaviour
     {
         // Only swap back after an out signal, so a plain reset leaves the standing animation
         // running.
-        if (this.showingOut == true)
+        if (this.showingOut)
         {
             this.UmPireSignalOut.Reset();
             this.UmPireStand.PlayAnim(false);
