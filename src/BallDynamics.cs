@@ -580,9 +580,9 @@ public class BallDynamics : MonoBehaviour {
 		ball_height.y = whiteBallHeight;
 		Ball.transform.localPosition = ball_height;
 
-		curBallSpinAmount = ((float)bowlerProfile.spin)/100.0f;
-		curBallSwingAmount = ((float)bowlerProfile.swing) / 100.0f;
-		curBallSpeed.y = ((float)bowlerProfile.speed) / 100.0f;
+		curBallSpinAmount = bowlerProfile.spin / 100.0f;
+		curBallSwingAmount = bowlerProfile.swing / 100.0f;
+		curBallSpeed.y = bowlerProfile.speed / 100.0f;
 	}
 
 	public void SetPitchPoint(Vector3 pitch_pos)

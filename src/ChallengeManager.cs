@@ -151,23 +151,23 @@ public class ChallengeManager
         //Run Rate Calculation 
         if (runRate < 8)
         {
-            bundle.currentRun = (int)((float)((float)bundle.currentBall / 6.0f) * (runRate * 0.9f) * UnityEngine.Random.Range(0.8f, 1.2f));
+            bundle.currentRun = (int)((bundle.currentBall / 6.0f) * (runRate * 0.9f) * UnityEngine.Random.Range(0.8f, 1.2f));
         }
         else if (runRate < 12)
         {
-            bundle.currentRun = (int)((float)((float)bundle.currentBall / 6.0f) * (runRate * 0.7f) * UnityEngine.Random.Range(0.8f, 1.1f));
+            bundle.currentRun = (int)((bundle.currentBall / 6.0f) * (runRate * 0.7f) * UnityEngine.Random.Range(0.8f, 1.1f));
         }
         else if (runRate < 16)
         {
-            bundle.currentRun = (int)((float)((float)bundle.currentBall / 6.0f) * (runRate * 0.5f) * UnityEngine.Random.Range(0.8f, 1.1f));
+            bundle.currentRun = (int)((bundle.currentBall / 6.0f) * (runRate * 0.5f) * UnityEngine.Random.Range(0.8f, 1.1f));
         }
         else if (runRate < 20)
         {
-            bundle.currentRun = (int)((float)((float)bundle.currentBall / 6.0f) * (runRate * 0.3f) * UnityEngine.Random.Range(0.8f, 1.2f));
+            bundle.currentRun = (int)((bundle.currentBall / 6.0f) * (runRate * 0.3f) * UnityEngine.Random.Range(0.8f, 1.2f));
         }
         else
         {
-            bundle.currentRun = (int)((float)((float)bundle.currentBall / 6.0f) * (runRate * 0.2f) * UnityEngine.Random.Range(0.8f, 1.2f));
+            bundle.currentRun = (int)((bundle.currentBall / 6.0f) * (runRate * 0.2f) * UnityEngine.Random.Range(0.8f, 1.2f));
         }
 
         // Replaces totals over 200 with a fixed random band, chosen by whether fewer than 9 overs

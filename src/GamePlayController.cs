@@ -413,9 +413,8 @@ public class GamePlayController : MonoBehaviour
 
         SoundHelper.GetInstance().PlaySFX(SoundHelper.SOUND_FILE_ID.SFX_BALL_HIT);
 
-        // Casting before subtracting lets the result go negative. Bands: above 3 is late, 2–3 just
-        // late, −1..1 perfect, −3..−2 just early, below −3 early.
-        int timingOffset = (int)shotHit.perfectFrame - (int)shotHit.connectFrame;
+        // Bands: above 3 is late, 2–3 just late, −1..1 perfect, −3..−2 just early, below −3 early.
+        int timingOffset = shotHit.perfectFrame - shotHit.connectFrame;
         // Swipe power as a fraction of 40% of screen width. On a 1080-wide screen, a 216 swipe
         // gives 216/432 = 0.5.
         float playBatPos = BattingUI.SwipwBatting.SwipeDistance / (Screen.width * 0.4f);

@@ -322,7 +322,7 @@ public class IPLTournament
 
         // Progress fraction for the challenge. nextTarget 14 gives 14/59 ≈ 0.24, and the final
         // gives 1.0.
-        float completePer = (float)nextTarget / (float)59;
+        float completePer = (float)nextTarget / 59;
         // create the challenge for the next match
         if(nextTarget < 56)
             ChallengeManager.GetInstance().tournamentChallenge = ChallengeManager.GetInstance().CreateNewChallenge(completePer, LeagueMatches[nextTarget,0], LeagueMatches[nextTarget, 1], ChallengeManager.MATCH_TYPE.IPL, (TeamData._TEAM_IDS)team);
@@ -654,7 +654,7 @@ public class IPLTournament
 		// Index 60 schedules no match for the user.
 		if (nextTarget == 60)
 			return false;
-		float completePer = (float)(nextTarget) / (float)59;
+		float completePer = (float)nextTarget / 59;
         // create new challenge
         if (nextTarget < 56)
             ChallengeManager.GetInstance().tournamentChallenge = ChallengeManager.GetInstance().CreateNewChallenge(completePer, LeagueMatches[nextTarget, 0], LeagueMatches[nextTarget, 1], ChallengeManager.MATCH_TYPE.IPL, (TeamData._TEAM_IDS)team);

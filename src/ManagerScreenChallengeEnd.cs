@@ -97,7 +97,7 @@ public class ManagerScreenChallengeEnd : MonoBehaviour
 		{
 			// In the first innings the margin is 10 to 30 percent of the runs scored. If that
 			// rounds to 0 it becomes 2, so "Run" is never shown.
-			int runsTouch = (int)((float)result.challengeData.currentRun * Random.Range(0.1f, 0.3f));
+			int runsTouch = (int)(result.challengeData.currentRun * Random.Range(0.1f, 0.3f));
 			if (runsTouch <= 0)
 			{
 				runsTouch = 2;

@@ -44,7 +44,7 @@ public class PopupTransform : MonoBehaviour {
 
 		// Launch speed that lifts the panel a screen height plus 5% at the top of a gravity arc,
 		// so it overshoots and falls back to its place.
-		upSpeed = ((float) Screen.height * 1.05f + (0.5f * gravity * (typicalBallTime * typicalBallTime))) / typicalBallTime;
+		upSpeed = (Screen.height * 1.05f + (0.5f * gravity * (typicalBallTime * typicalBallTime))) / typicalBallTime;
 
 		// Downward exit speed is the mirror of the velocity left at the end of the rise.
 		downSpeed = -(upSpeed - (gravity * typicalBallTime));
