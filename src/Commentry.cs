@@ -47,20 +47,20 @@ public class Commentry
                     //1 to 5
                     int val = UnityEngine.Random.Range(0, 5);
                     // Random.Range excludes the maximum, so the offsets 0 to 4 pick five
-                    // consecutive sound IDs from 11.
-                    SoundHelper.GetInstance().PlaySFX((SoundHelper.SOUND_FILE_ID)(11 + val));
+                    // consecutive sound IDs from SFX_CMNTRY_SIX_1.
+                    SoundHelper.GetInstance().PlaySFX(SoundHelper.SOUND_FILE_ID.SFX_CMNTRY_SIX_1 + val);
                     break;
 
                 case _COMMENTRY_ID.SOUND_FOUR:
                     //1 OR 2
                     val = UnityEngine.Random.Range(0, 2);
-                    SoundHelper.GetInstance().PlaySFX((SoundHelper.SOUND_FILE_ID)(5 + val));
+                    SoundHelper.GetInstance().PlaySFX(SoundHelper.SOUND_FILE_ID.SFX_CMNTRY_BOUNDARY_1 + val);
                     break;
 
                 case _COMMENTRY_ID.SOUND_OUT:
                     //1 OR 2
                     val = UnityEngine.Random.Range(0, 2);
-                    SoundHelper.GetInstance().PlaySFX((SoundHelper.SOUND_FILE_ID)(8 + val));
+                    SoundHelper.GetInstance().PlaySFX(SoundHelper.SOUND_FILE_ID.SFX_CMNTRY_OUT_1 + val);
                     break;
             }
         }

@@ -636,8 +636,7 @@ public class IPLTournament
                     PlayerPrefs.SetInt("plTournamentWonTeam" + s, (int)FinalTeams[1]); // winning team is at index 1
                 else
                     PlayerPrefs.SetInt("plTournamentWonTeam" + s, (int)FinalTeams[0]); // winning team is at index 0
-                // 0 is LEAGUE_STAGE.
-                PlayerPrefs.SetInt("plTournamentFinishState" + s, 0);
+                PlayerPrefs.SetInt("plTournamentFinishState" + s, (int)_FINISH_STATE.LEAGUE_STAGE);
                 isCompletePlaying = true;
                 PlayerPrefs.SetInt("plTournamentWon"+s,1);
 				// ko stage not played

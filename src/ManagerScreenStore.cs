@@ -7,8 +7,8 @@ public class ManagerScreenStore : MonoBehaviour
 
 	internal Sprite GetItemPackageSpriteIcon(IAPHelper._IAP_ITEMS_ID itemId)
 	{
-		// Store item ids start at 12, so id 12 maps to icon 0.
-		int idx = (int)(itemId - 12);
+		// Store packages start at GOLDEN_PACKAGE, which maps to icon 0.
+		int idx = itemId - IAPHelper._IAP_ITEMS_ID.GOLDEN_PACKAGE;
 		return ItemPackIcons[idx].sprite;
 	}
 

@@ -32,9 +32,8 @@ public class ManagerScreenTSelect : MonoBehaviour
         InternationalPanel.gameObject.SetActive(true);
         InternationalHeadBtn.SetActive(false);
 
-        // -1 is the default when nothing is saved; the comparison below treats that as
-        // TeamData._TEAM_IDS.NONE.
-        lastSelectedTeam = (TeamData._TEAM_IDS)PlayerPrefs.GetInt("lastSelectedTeam", -1);
+        // NONE is the default when nothing is saved.
+        lastSelectedTeam = (TeamData._TEAM_IDS)PlayerPrefs.GetInt("lastSelectedTeam", (int)TeamData._TEAM_IDS.NONE);
 
         if (lastSelectedTeam != TeamData._TEAM_IDS.NONE)
         {

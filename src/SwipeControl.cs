@@ -94,8 +94,8 @@ public class SwipeControl : MonoBehaviour
 
         positionOffset = GamePlayController.GetInstance().Batsman.GetBatsmanPosition();
 
-        // Shot type 0 uses the lofted arrows; any other type uses the plain arrow only.
-        if ((int)GamePlayController.GetInstance().BattingUI.ShotTypeSelection != 0)
+        // The lofted shot type uses the lofted arrows; any other type uses the plain arrow only.
+        if (GamePlayController.GetInstance().BattingUI.ShotTypeSelection != BattingControl.SHOT_TYPE.LOFTED)
         {
             directionIndicator = normalArrow;
         }
@@ -123,7 +123,7 @@ public class SwipeControl : MonoBehaviour
             {
                 directionIndicator.gameObject.SetActive(true);
 
-                if ((int)GamePlayController.GetInstance().BattingUI.ShotTypeSelection == 0)
+                if (GamePlayController.GetInstance().BattingUI.ShotTypeSelection == BattingControl.SHOT_TYPE.LOFTED)
                 {
                     loftedArrow.gameObject.SetActive(true);
                 }
@@ -140,7 +140,7 @@ public class SwipeControl : MonoBehaviour
             Vector3 rotate = new Vector3(0, 0, direction);
             directionIndicator.transform.localEulerAngles = rotate;
 
-            if ((int)GamePlayController.GetInstance().BattingUI.ShotTypeSelection == 0)
+            if (GamePlayController.GetInstance().BattingUI.ShotTypeSelection == BattingControl.SHOT_TYPE.LOFTED)
             {
                 loftedArrow.transform.localScale = Vector3.one;
                 
@@ -231,7 +231,7 @@ public class SwipeControl : MonoBehaviour
         directionIndicator.transform.localScale = Vector3.zero;
         directionIndicator.gameObject.SetActive(false);
 
-        if ((int)GamePlayController.GetInstance().BattingUI.ShotTypeSelection == 0)
+        if (GamePlayController.GetInstance().BattingUI.ShotTypeSelection == BattingControl.SHOT_TYPE.LOFTED)
         {
             loftedArrow.transform.localScale = Vector3.zero;
             loftedArrow.gameObject.SetActive(false);
