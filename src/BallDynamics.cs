@@ -351,9 +351,7 @@ public class BallDynamics : MonoBehaviour {
 
 			pos.x += speedX;
 			pos.y -= speedY1;
-            Vector3 new_pos = pos;
-            _BallPositionData new_field_pos_data = new _BallPositionData(new_pos, timeToReach);
-            sFieldPosition.Add(new_field_pos_data);
+            sFieldPosition.Add(new _BallPositionData(pos, timeToReach));
             // Each simulated bounce uses the same losses as UpdateBallAfterHit: vertical 70%,
             // horizontal 95%, acceleration 45%.
             ballSpeed.z = -(ballSpeed.z - (GRAVITY_FIELD * _startTime))*0.7f;

@@ -24,7 +24,7 @@ public class HUDManager : MonoBehaviour
         // Handling negative runs
         int runToUpdate = (score < 1) ? 0 : score;
 
-        ChallengeManager.GetInstance().UpdateScore(runToUpdate + addedRun, (score == -1) ? true : false);
+        ChallengeManager.GetInstance().UpdateScore(runToUpdate + addedRun, score == -1);
         FooterManager.UpdateResult();
         BallCycleFeedBack.ShowResult(score, outState, dist);
     }

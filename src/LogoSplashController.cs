@@ -41,39 +41,23 @@ public class LogoSplashController : MonoBehaviour
 			DebugPref.text = "Checking Old pref ...";
 			string saveData = System.IO.File.ReadAllText(path + fileName);
 			saveData = RemoveXmlHeader(saveData);
-			Text debugPref = DebugPref;
-			debugPref.text = debugPref.text + "\nText Fetched...Data:\n" + saveData;
+			DebugPref.text += "\nText Fetched...Data:\n" + saveData;
 			XmlDocument xml = new XmlDocument();
 			// No resolver, so DTDs or external entities in the file are never fetched.
 			xml.XmlResolver = null;
 			xml.LoadXml(saveData);
-			Text debugPref2 = DebugPref;
-			debugPref2.text = debugPref2.text + "\nXML Loaded ...Data Count:\n" + xml.FirstChild.ChildNodes.Count;
-			IEnumerator enumerator = xml.FirstChild.ChildNodes.GetEnumerator();
-			try
+			DebugPref.text += "\nXML Loaded ...Data Count:\n" + xml.FirstChild.ChildNodes.Count;
+			foreach (XmlNode data in xml.FirstChild.ChildNodes)
 			{
-				while (enumerator.MoveNext())
-				{
-					XmlNode data = (XmlNode)enumerator.Current;
-					// A child without a name attribute throws, and the catch abandons every entry
-					// still unread. A string holds its value as the element's text.
-					ProcessSaveData(data.Name, data.Attributes["name"].Value, data.Attributes["value"] != null ? data.Attributes["value"].Value : data.InnerText);
-				}
-			}
-			finally
-			{
-				IDisposable disposable;
-				if ((disposable = enumerator as IDisposable) != null)
-				{
-					disposable.Dispose();
-				}
+				// A child without a name attribute throws, and the catch abandons every entry
+				// still unread. A string holds its value as the element's text.
+				ProcessSaveData(data.Name, data.Attributes["name"].Value, data.Attributes["value"] != null ? data.Attributes["value"].Value : data.InnerText);
 			}
 			DebugPref.text += "\nSucessfully Applied ...";
 		}
 		catch (Exception)
 		{
-			Text debugPref3 = DebugPref;
-			debugPref3.text = debugPref3.text + "\nERROR: Native Exception for path = " + path + fileName;
+			DebugPref.text += "\nERROR: Native Exception for path = " + path + fileName;
 			DebugPref.color = Color.red;
 		}
 	}

@@ -46,11 +46,10 @@ public class MenuController : MonoBehaviour
     private void Awake()
     {
         _instance = this;
-        // Only touched here so these singletons are created as the menu loads; the results are not
-        // used.
-        var root = RootGameController.GetController();
-        var iapHelper = IAPHelper.GetInstance();
-        var pwData = PowerUpData.GetInstance();
+        // Only touched here so these singletons are created as the menu loads.
+        RootGameController.GetController();
+        IAPHelper.GetInstance();
+        PowerUpData.GetInstance();
     }
 
     // Use this for initialization

@@ -119,10 +119,9 @@ public class PowerUpRow : MonoBehaviour, IUnityAdsListener{
 					MenuController.Instance.PW_Inventory.OnClosePopUp();
 					MenuController.Instance.PurchaseResult.PurchaseSucess.ShowPopup();
 
-					IAPHelper._IAP_ITEMS_ID id = new IAPHelper._IAP_ITEMS_ID();
 					// This row's game object also needs an IapItemRow component, because the
 					// reward goes through the purchase success flow.
-					id = gameObject.GetComponent<IapItemRow>().ItemId;
+					IAPHelper._IAP_ITEMS_ID id = gameObject.GetComponent<IapItemRow>().ItemId;
 
 					MenuController.Instance.PurchaseResult.SetPurchaseState(IAPResult._STATE.SUCCESS,id);
 

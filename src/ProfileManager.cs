@@ -19,7 +19,7 @@ public class ProfileManager
         for (int i =0;i<MATCH_HISTORY_COUNT;i++)
         {
             // Results are stored under keys data_4 to data_13 as 1 for a win and 0 otherwise.
-            lastMatchHistoryList[i] = PlayerPrefs.GetInt("data_" + (i + 4), 0) != 0 ? true : false;
+            lastMatchHistoryList[i] = PlayerPrefs.GetInt("data_" + (i + 4), 0) != 0;
             if (lastMatchHistoryList[i])
                 last10WinCount++;
         }

@@ -9,18 +9,18 @@ public class RewardAdPopUp : MonoBehaviour
 	public GameObject BtnShowPop;
 
 	/// <summary>
-	/// BtnShowPop is hidden while the popup is open and shown again only by OnClose.
+	/// BtnShowPop is hidden while the popup is open and shown again by OnClose or a received reward.
 	/// </summary>
 	private void OnEnable()
 	{
 		BtnShowPop.SetActive(false);
 		if (AdHelper.GetInstance().CheckRewardAvailable())
 		{
-			((Selectable)BtnShowAd).interactable = true;
+			BtnShowAd.interactable = true;
 		}
 		else
 		{
-			((Selectable)BtnShowAd).interactable = false;
+			BtnShowAd.interactable = false;
 		}
 	}
 
@@ -30,15 +30,15 @@ public class RewardAdPopUp : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (!((Selectable)BtnShowAd).interactable)
+		if (!BtnShowAd.interactable)
 		{
 			if (AdHelper.GetInstance().CheckRewardAvailable())
 			{
-				((Selectable)BtnShowAd).interactable = true;
+				BtnShowAd.interactable = true;
 			}
 			else
 			{
-				((Selectable)BtnShowAd).interactable = false;
+				BtnShowAd.interactable = false;
 			}
 		}
 	}

@@ -52,8 +52,7 @@ public class RootGameController
 			// name; if nothing matches, the index ends at the list length and the ColorList lookup
 			// below goes out of range.
 			int battingIndex = 0;
-			string[] battingTeamNames = TeamData.TeamFullNameListColor;
-			foreach (string teamName in battingTeamNames)
+			foreach (string teamName in TeamData.TeamFullNameListColor)
 			{
 				if (teamName.ToUpper().Equals(ChallengeManager.GetInstance().CurrentChallenge.battingTeamId.ToString()))
 				{
@@ -62,8 +61,7 @@ public class RootGameController
 				battingIndex++;
 			}
 			int bowlingIndex = 0;
-			string[] bowlingTeamNames = TeamData.TeamFullNameListColor;
-			foreach (string teamName in bowlingTeamNames)
+			foreach (string teamName in TeamData.TeamFullNameListColor)
 			{
 				if (teamName.ToUpper().Equals(ChallengeManager.GetInstance().CurrentChallenge.bowlingTeamId.ToString()))
 				{
@@ -71,10 +69,10 @@ public class RootGameController
 				}
 				bowlingIndex++;
 			}
-			string battingColorHex = TeamData.ColorList[battingIndex].ToString();
-			string bowlingColorHex = TeamData.ColorList[bowlingIndex].ToString();
-			// TryParseHtmlString leaves the colour unchanged in meaning only if it succeeds; its
-			// result is not checked here.
+			string battingColorHex = TeamData.ColorList[battingIndex];
+			string bowlingColorHex = TeamData.ColorList[bowlingIndex];
+			// On failure TryParseHtmlString sets the colour to clear; its result is not checked
+			// here.
 			ColorUtility.TryParseHtmlString(battingColorHex, out TeamData.BattingTeamColor);
 			ColorUtility.TryParseHtmlString(bowlingColorHex, out TeamData.BowlingTeamColor);
 			MenuController.Instance.StartIngameLoad(SceneIds[(int)next]);

@@ -10,8 +10,6 @@ public class TournamentStandingPanel : MonoBehaviour {
         List<int> order = IPLTournament.GetInstance().GetLeagueTeamOrder();
 
         string[] teamList = new string[8];
-        int[] matchPlayed = new int[8], matchWon = new int[8], matchLost = new int[8], totalPoint = new int[8];
-        float[] avgRR = new float[8];
 
         // Any ID of 8 or above shows the international names, so 8 league rows map onto indices
         // 8–15.
@@ -30,12 +28,11 @@ public class TournamentStandingPanel : MonoBehaviour {
             }
         }
 
-        // These replace the arrays created above; the new int[8] arrays are discarded.
-        matchPlayed = IPLTournament.GetInstance().MatchPlayed;
-        matchWon = IPLTournament.GetInstance().MatchWon;
-        matchLost = IPLTournament.GetInstance().MatchLost;
-        totalPoint = IPLTournament.GetInstance().TotalPoint;
-        avgRR = IPLTournament.GetInstance().AvgRR;
+        int[] matchPlayed = IPLTournament.GetInstance().MatchPlayed;
+        int[] matchWon = IPLTournament.GetInstance().MatchWon;
+        int[] matchLost = IPLTournament.GetInstance().MatchLost;
+        int[] totalPoint = IPLTournament.GetInstance().TotalPoint;
+        float[] avgRR = IPLTournament.GetInstance().AvgRR;
 
         // Rows are filled only when the row count matches every stat array. On any mismatch the
         // table is left unchanged.
@@ -43,8 +40,8 @@ public class TournamentStandingPanel : MonoBehaviour {
         {
             for (int rowIndex = 0; rowIndex < pointRow.Length; rowIndex++)
             {
-                // The % 8 folds an order value into 0–7, so order entries are expected to be 8
-                // apart at most.
+                // Order holds team ids, 8–15 for the international league; % 8 turns them into
+                // slots 0–7.
                 pointRow[rowIndex].SetData(teamList[order[rowIndex] % 8], matchPlayed[order[rowIndex] % 8], matchWon[order[rowIndex] % 8], matchLost[order[rowIndex] % 8], totalPoint[order[rowIndex] % 8], avgRR[order[rowIndex] % 8]);
             }
         }
