@@ -154,7 +154,7 @@ public class BowlerManager : MonoBehaviour, AnimEventListener {
     /// through the run-up; zero time to release would divide by zero.
     /// </summary>
     internal float GetSpeedFactor () {
-        float myval = curBowlerAnim.GetTimeTillEvent ("release_ball");
-        return curBowlerAnim.GetTimeTillFrame (curBowlerAnim.GetActiveFrameIndex ()) / myval;
+        float timeTillRelease = curBowlerAnim.GetTimeTillEvent ("release_ball");
+        return curBowlerAnim.GetTimeTillFrame (curBowlerAnim.GetActiveFrameIndex ()) / timeTillRelease;
     }
 }

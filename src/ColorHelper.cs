@@ -84,43 +84,43 @@ public class ColorHelper {
     /// and 1.
     /// </summary>
     static bool hueInRange(_ColorSet c, float h, float s){
-        float nX = c.hue / 360f;
+        float nH = c.hue / 360f;
         float nS = c.saturation / 100f;
 
-        float low1 = nX + RANGE;
-        if (low1 > 1)
-            low1--;
-        float high1 = nX - RANGE;
-        if(high1<0)
-            high1++;
+        float hueUpper = nH + RANGE;
+        if (hueUpper > 1)
+            hueUpper--;
+        float hueLower = nH - RANGE;
+        if(hueLower<0)
+            hueLower++;
 
-        float low2 = nS + RANGE;
-        if(low2>1)
-            low2--;
-        float high2 = nS - RANGE;
-        if(high2<0)
-            high2++;
+        float satUpper = nS + RANGE;
+        if(satUpper>1)
+            satUpper--;
+        float satLower = nS - RANGE;
+        if(satLower<0)
+            satLower++;
 
-        if (low2 < high2) {
-            if (s < low2 || s > high2) {
-                if (low1 < high1) {
-                    if (h < low1 || h > high1) {
+        if (satUpper < satLower) {
+            if (s < satUpper || s > satLower) {
+                if (hueUpper < hueLower) {
+                    if (h < hueUpper || h > hueLower) {
                         return true;
                     }
                 }
-                if ((h > high1) && (h < low1)) {
+                if ((h > hueLower) && (h < hueUpper)) {
                     return true;
                 }
             }
         }
 
-        if (s > high2 && s < low2) {
-            if (low1 < high1) {
-                if (h < low1 || h > high1) {
+        if (s > satLower && s < satUpper) {
+            if (hueUpper < hueLower) {
+                if (h < hueUpper || h > hueLower) {
                     return true;
                 }
             }
-            if ((h > high1) && (h < low1)) {
+            if ((h > hueLower) && (h < hueUpper)) {
                 return true;
             }
         }

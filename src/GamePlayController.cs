@@ -486,9 +486,9 @@ public class GamePlayController : MonoBehaviour
     /// </summary>
     internal bool CheckPositionOutOfBoundary(Vector2 pos)
     {
-        float _toret = (Mathf.Pow(pos.x - GroundOrigin.x, 2) / Mathf.Pow(GroundSize.x, 2)) +
+        float ellipseValue = (Mathf.Pow(pos.x - GroundOrigin.x, 2) / Mathf.Pow(GroundSize.x, 2)) +
             (Mathf.Pow(pos.y - GroundOrigin.y, 2) / Mathf.Pow(GroundSize.y, 2));
-        return _toret > 1;
+        return ellipseValue > 1;
     }
 
     internal void SetPauseState(bool state)

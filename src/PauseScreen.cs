@@ -38,12 +38,12 @@ public class PauseScreen : MonoBehaviour {
     {
 		showNextBall = nextballPause;
 
-		int currentRun = ChallengeManager.GetInstance().CurrentChallenge.runsToMake;
+		int runsToMake = ChallengeManager.GetInstance().CurrentChallenge.runsToMake;
 		int ball = ChallengeManager.GetInstance().CurrentChallenge.ballToFace;
 
 		// Reads the current challenge values as they stand, so call this each time the screen
 		// opens.
-		ChallengeString.text = "Only "+currentRun+ " runs remaining from "+ball+" balls to complete this challenge";
+		ChallengeString.text = "Only "+runsToMake+ " runs remaining from "+ball+" balls to complete this challenge";
 	}
 
 	public void OnResume()

@@ -24,7 +24,7 @@ public class PopupTransform : MonoBehaviour {
 	float timeDisplaced;
 
 	/// <summary>
-	/// Timing counts fixed steps, not seconds: with 0.25 s and a 0.02 s fixed step, typicalBallTime
+	/// Timing counts fixed steps, not seconds: with 0.25 s and a 0.02 s fixed step, effectSteps
 	/// is 12.5 steps.
 	/// </summary>
 	void Awake()
@@ -40,14 +40,14 @@ public class PopupTransform : MonoBehaviour {
 		timeDisplaced = 0;
 		effectTime = 0.25f;
 
-		float typicalBallTime = effectTime / Time.fixedDeltaTime;
+		float effectSteps = effectTime / Time.fixedDeltaTime;
 
 		// Launch speed that lifts the panel a screen height plus 5% at the top of a gravity arc,
 		// so it overshoots and falls back to its place.
-		upSpeed = (Screen.height * 1.05f + (0.5f * gravity * (typicalBallTime * typicalBallTime))) / typicalBallTime;
+		upSpeed = (Screen.height * 1.05f + (0.5f * gravity * (effectSteps * effectSteps))) / effectSteps;
 
 		// Downward exit speed is the mirror of the velocity left at the end of the rise.
-		downSpeed = -(upSpeed - (gravity * typicalBallTime));
+		downSpeed = -(upSpeed - (gravity * effectSteps));
 	}
 
 	/// <summary>

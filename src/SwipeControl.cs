@@ -178,18 +178,17 @@ public class SwipeControl : MonoBehaviour
 
                 loftedArrow.transform.localEulerAngles = new Vector3(0, 0, direction);
                 loftedArrow.transform.localScale = Vector3.one;
-                float scalefactor = swipeLength / loftedArrow.rectTransform.sizeDelta.x;
+                float loftedScale = swipeLength / loftedArrow.rectTransform.sizeDelta.x;
 
-                float value = scalefactor;
                 // For leftward swipes the y scale is flipped so the sprite is not drawn upside
                 // down after rotation.
                 if (direction > 90 || direction <= -90)
                 {
-                    loftedArrow.transform.localScale = new Vector3(value, -scalefactor, 1);
+                    loftedArrow.transform.localScale = new Vector3(loftedScale, -loftedScale, 1);
                 }
                 else
                 {
-                    loftedArrow.transform.localScale = new Vector3(value, scalefactor, 1);
+                    loftedArrow.transform.localScale = new Vector3(loftedScale, loftedScale, 1);
                 }
             }
 
