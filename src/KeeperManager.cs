@@ -54,7 +54,7 @@ public class KeeperManager : MonoBehaviour
 		{
 			keepType = _KEEPER_ANIM_STATE.KEEP_NORMAL;
 			// Starts early so the catching frame lands when the ball arrives, e.g. reachTime 0.5
-			// and frame 3 at 0.2 gives a 0.2 delay.
+			// and frame 3 at 0.2 gives a 0.3 delay.
 			timeToKeep = reachTime - KeeperKeepNormal.GetTimeTillFrame(3);
 			if (pos.x < 64f)
 			{

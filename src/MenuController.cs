@@ -96,8 +96,8 @@ public class MenuController : MonoBehaviour
   
 
     /// <summary>
-    /// Hides the current screen before picking the next one. An unhandled state such as QC_SELECT's
-    /// siblings reuses and reactivates the current screen. The banner shows only on home.
+    /// Hides the current screen before picking the next one. An unhandled state (CHALLENGE_END)
+    /// reactivates the current screen. The banner shows only on home.
     /// </summary>
     public void ChangeScreen(_MENU_STATE next)
     {

@@ -10,8 +10,8 @@ public class PitchPoint :MonoBehaviour {
 		// Clears both arrays first so only the one indicator chosen below stays visible.
 		Reset();
 		int index;
-		// Movement is split into five bands, strongest positive first; 0.75 picks index 0 and -0.8
-		// picks index 4, so each indicator array needs at least five entries.
+		// Movement is split into five bands, strongest positive first; above 0.75 picks index 0
+		// and -0.8 picks index 4, so each indicator array needs at least five entries.
 		if (movement>0.75f)
 		{
 			index = 0;

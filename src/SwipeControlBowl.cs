@@ -75,8 +75,8 @@ public class SwipeControlBowl : MonoBehaviour
 
     private void OnTouchBegan(Vector2 point)
     {
-        // Only the start of a touch checks pause. Moving and ending check just the enable flag,
-        // and ending also checks pause before submitting.
+        // Pause is checked when a touch starts and before a release submits the swipe; moving
+        // checks only the enable flag.
         if (!shotSwipeEnable || GamePlayController.GetInstance().GamePaused)
             return;
 
