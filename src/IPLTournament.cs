@@ -201,7 +201,7 @@ public class IPLTournament
             isCompletePlaying = true;
             PlayerPrefs.SetInt("plTournamentWon" + s,1);
         }
-        // extract the leag eadta
+        // extract the league data
         int index=0;
         // Country short names sit at 8-15 of TeamShortNameList, so this offset chooses which
         // league's keys are read.
@@ -245,9 +245,9 @@ public class IPLTournament
             
             // Random.Range on ints excludes the upper bound, so this is 0-99 and values under 50
             // give Team1 the win.
-            int wonTeam = Random.Range(0,100);
-            float avgRR=Random.Range(0.01f,1.5f);
-            if (wonTeam < 50)
+            int winRoll = Random.Range(0,100);
+            float rrMargin=Random.Range(0.01f,1.5f);
+            if (winRoll < 50)
             {
                 ////Update matchplayed
                 MatchPlayed[Team1]= MatchPlayed[Team1]+1;
@@ -257,13 +257,13 @@ public class IPLTournament
                 TotalPoint[Team1]=TotalPoint[Team1]+2;
                 // Winner's rate is (old + margin) / 2 and loser's is (old - margin) / 2. With old
                 // 0.4 and margin 1.0, the winner gets 0.7 and the loser -0.3.
-                AvgRR[Team1]=(AvgRR[Team1]+avgRR)/2;
+                AvgRR[Team1]=(AvgRR[Team1]+rrMargin)/2;
                 
                 ////Update Match Palyed
                 MatchPlayed[Team2]= MatchPlayed[Team2]+1;
                 ////MatchLost
                 MatchLost[Team2]= MatchLost[Team2]+1;
-                AvgRR[Team2]=(AvgRR[Team2]-avgRR)/2;
+                AvgRR[Team2]=(AvgRR[Team2]-rrMargin)/2;
             }
             else
             {
@@ -273,13 +273,13 @@ public class IPLTournament
                 MatchWon[Team2]= MatchWon[Team2]+1;
                 ////Total Points
                 TotalPoint[Team2]=TotalPoint[Team2]+2;
-                AvgRR[Team2]=(AvgRR[Team2]+avgRR)/2;
+                AvgRR[Team2]=(AvgRR[Team2]+rrMargin)/2;
                 
                 ////Update Match Palyed
                 MatchPlayed[Team1]= MatchPlayed[Team1]+1;
                 ////MatchLost
                 MatchLost[Team1]= MatchLost[Team1]+1;
-                AvgRR[Team1]=(AvgRR[Team1]-avgRR)/2;
+                AvgRR[Team1]=(AvgRR[Team1]-rrMargin)/2;
             }
         }
         // Only while still in the league is updatedIndex moved on here, to the fixture just before
@@ -335,7 +335,6 @@ public class IPLTournament
         else if(nextTarget == 59)
             ChallengeManager.GetInstance().tournamentChallenge = ChallengeManager.GetInstance().CreateNewChallenge(completePer, FinalTeams[0],FinalTeams[1], ChallengeManager.MATCH_TYPE.IPL, (TeamData._TEAM_IDS)team);
         ChallengeManager.GetInstance().SetCurActiveChallenge(ChallengeManager.GetInstance().tournamentChallenge);
-        return;
     }
 
     //update the result of mathch
@@ -397,7 +396,7 @@ public class IPLTournament
         PlayerPrefs.SetInt("LastLeagueMatchIndex"+s,LastLeagueMatchIndex);
         // One random margin is applied to both sides: added for the winner and subtracted for the
         // loser.
-        float avgRR=Random.Range(0.01f,1.5f);
+        float rrMargin=Random.Range(0.01f,1.5f);
         // if match was not KO-stage
         if (nextTarget < 56)
         {            
@@ -407,12 +406,12 @@ public class IPLTournament
                 MatchPlayed[team%8]=MatchPlayed[team%8]+1;
                 MatchWon[team%8]=MatchWon[team%8]+1;
                 TotalPoint[team%8]=TotalPoint[team%8]+2;
-                AvgRR[team%8]=(AvgRR[team%8]+avgRR)/2;
+                AvgRR[team%8]=(AvgRR[team%8]+rrMargin)/2;
                 
                 MatchPlayed[otherTeam%8]= MatchPlayed[otherTeam%8]+1;
                 ////MatchLost
                 MatchLost[otherTeam%8]= MatchLost[otherTeam%8]+1;
-                AvgRR[otherTeam%8]=(AvgRR[otherTeam%8]-avgRR)/2;
+                AvgRR[otherTeam%8]=(AvgRR[otherTeam%8]-rrMargin)/2;
             }
             else
             {
@@ -422,30 +421,30 @@ public class IPLTournament
                 MatchWon[otherTeam%8]=MatchWon[otherTeam%8]+1;
                 ////Total Points
                 TotalPoint[otherTeam%8]=TotalPoint[otherTeam%8]+2;
-                AvgRR[otherTeam%8]=(AvgRR[otherTeam%8]+avgRR)/2;
+                AvgRR[otherTeam%8]=(AvgRR[otherTeam%8]+rrMargin)/2;
                 
                 ////Update Match Palyed
                 MatchPlayed[team%8]=MatchPlayed[team%8]+1;
                 ////MatchLost
                 MatchLost[team%8]=MatchLost[team%8]+1;
-                AvgRR[team%8]=(AvgRR[team%8]-avgRR)/2;
+                AvgRR[team%8]=(AvgRR[team%8]-rrMargin)/2;
             }
         }
         else if (nextTarget == 56)  // Q-stage 1
         {
             // The user is not in E1, so the E1 winner is drawn at random in both outcomes below.
             currentPlayedIndex = 57; // next is E1
-            int wonTeam = Random.Range(0,100);
+            int winRoll = Random.Range(0,100);
             if(win)
             {
                 // The Q1 winner goes straight to the final and the loser drops to Q2 slot 0.
                 FinalTeams[0] = (TeamData._TEAM_IDS)team;
                 Q2Teams[0] = ((int)Q1Teams[0] != team) ?Q1Teams[0]: Q1Teams[1]; // loosing team
-                Q2Teams[1] = (wonTeam <= 50)? E1Teams[1]:E1Teams[0]; // random E1 winner
-                wonTeam = Random.Range(0,100);
+                Q2Teams[1] = (winRoll <= 50)? E1Teams[1]:E1Teams[0]; // random E1 winner
+                winRoll = Random.Range(0,100);
                 // The user is already a finalist, so Q2 is simulated too. The next match becomes
                 // the final (index 59).
-                FinalTeams[1] =	(wonTeam <= 50)?Q2Teams[1]:Q2Teams[0]; // random Q2 winner
+                FinalTeams[1] =	(winRoll <= 50)?Q2Teams[1]:Q2Teams[0]; // random Q2 winner
                 currentPlayedIndex = 58;
             }
             else
@@ -454,7 +453,7 @@ public class IPLTournament
                 // against the random E1 winner.
                 FinalTeams[0] = (TeamData._TEAM_IDS)otherTeam;
                 Q2Teams[0] = (TeamData._TEAM_IDS)team;
-                Q2Teams[1] = (wonTeam <= 50)? E1Teams[1]:E1Teams[0];                
+                Q2Teams[1] = (winRoll <= 50)? E1Teams[1]:E1Teams[0];                
             }
         }
         else if (nextTarget == 57)  // E-stage 1
@@ -478,11 +477,11 @@ public class IPLTournament
             {
                 // The user is out, so Q2 and the final are simulated. FinalTeams[1] is the Q2
                 // winner and the champion is a coin toss between the finalists.
-                int teamToWin = Random.Range(0,100);
-                FinalTeams[1] =(teamToWin >= 50)?Q2Teams[1]:Q2Teams[0]; // select one for E1 winner
+                int winRoll = Random.Range(0,100);
+                FinalTeams[1] =(winRoll >= 50)?Q2Teams[1]:Q2Teams[0]; // select one for E1 winner
                 // check if this team is out or other one
-                teamToWin = Random.Range(0,100);
-                if (teamToWin < 50)
+                winRoll = Random.Range(0,100);
+                if (winRoll < 50)
                     PlayerPrefs.SetInt("plTournamentWonTeam" + s, (int)FinalTeams[1]); // winning team is at index 1
                 else
                     PlayerPrefs.SetInt("plTournamentWonTeam" + s, (int)FinalTeams[0]); // winning team is at index 0
@@ -547,9 +546,9 @@ public class IPLTournament
             int Team1=(int)LeagueMatches[updatelast, 0]%8;
             int Team2 = (int)LeagueMatches[updatelast, 1]%8;
             
-            int wonTeam = Random.Range(0,100);
-            avgRR=Random.Range(0.01f,1.5f);
-            if (wonTeam < 50)
+            int winRoll = Random.Range(0,100);
+            rrMargin=Random.Range(0.01f,1.5f);
+            if (winRoll < 50)
             {
                 ////Update matchplayed
                 MatchPlayed[Team1]= MatchPlayed[Team1]+1;
@@ -557,13 +556,13 @@ public class IPLTournament
                 MatchWon[Team1]= MatchWon[Team1]+1;
                 ////Total Points
                 TotalPoint[Team1]=TotalPoint[Team1]+2;
-                AvgRR[Team1]=(AvgRR[Team1]+avgRR)/2;
+                AvgRR[Team1]=(AvgRR[Team1]+rrMargin)/2;
                 
                 ////Update Match Palyed
                 MatchPlayed[Team2]= MatchPlayed[Team2]+1;
                 ////MatchLost
                 MatchLost[Team2]= MatchLost[Team2]+1;
-                AvgRR[Team2]=(AvgRR[Team2]-avgRR)/2;
+                AvgRR[Team2]=(AvgRR[Team2]-rrMargin)/2;
             }
             else
             {
@@ -573,13 +572,13 @@ public class IPLTournament
                 MatchWon[Team2]= MatchWon[Team2]+1;
                 ////Total Points
                 TotalPoint[Team2]=TotalPoint[Team2]+2;
-                AvgRR[Team2]=(AvgRR[Team2]+avgRR)/2;
+                AvgRR[Team2]=(AvgRR[Team2]+rrMargin)/2;
                 
                 ////Update Match Palyed
                 MatchPlayed[Team1]= MatchPlayed[Team1]+1;
                 ////MatchLost
                 MatchLost[Team1]= MatchLost[Team1]+1;
-                AvgRR[Team1]=(AvgRR[Team1]-avgRR)/2;
+                AvgRR[Team1]=(AvgRR[Team1]-rrMargin)/2;
             }
         }
         // update last if still league matches are there
@@ -616,8 +615,8 @@ public class IPLTournament
                 // The user missed the top four. Index 60 creates no match, and 60 - 1 = 59 is
                 // stored as finished. The whole knockout stage is then simulated at random.
                 nextTarget=60;
-                int wonTeam = Random.Range(0,100);
-                if (wonTeam < 50)
+                int winRoll = Random.Range(0,100);
+                if (winRoll < 50)
 				{
 					FinalTeams[0] = Q1Teams[0];
 					Q2Teams[0] = Q1Teams[1];
@@ -627,12 +626,12 @@ public class IPLTournament
 					FinalTeams[0] = Q1Teams[1];
 					Q2Teams[0] = Q1Teams[0];
 				}
-				wonTeam = Random.Range(0,100);
-				Q2Teams[1] =	(wonTeam >= 50)?E1Teams[1]:E1Teams[0];
-				wonTeam = Random.Range(0,100);
-				FinalTeams[1] =	(wonTeam >= 50)?Q2Teams[1]:Q2Teams[0];
-                wonTeam = Random.Range(0,100);
-                if (wonTeam < 50)
+				winRoll = Random.Range(0,100);
+				Q2Teams[1] =	(winRoll >= 50)?E1Teams[1]:E1Teams[0];
+				winRoll = Random.Range(0,100);
+				FinalTeams[1] =	(winRoll >= 50)?Q2Teams[1]:Q2Teams[0];
+                winRoll = Random.Range(0,100);
+                if (winRoll < 50)
                     PlayerPrefs.SetInt("plTournamentWonTeam" + s, (int)FinalTeams[1]); // winning team is at index 1
                 else
                     PlayerPrefs.SetInt("plTournamentWonTeam" + s, (int)FinalTeams[0]); // winning team is at index 0
