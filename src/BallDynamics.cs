@@ -44,7 +44,7 @@ public class BallDynamics : MonoBehaviour {
 	private float groundScaleSpeed;
 
 	private float throwSpeedField;
-	private float tmpDist;
+	private float targetDist;
 
 	private bool isBallDroppedOnce;
 	private bool isBoundaryChecked;
@@ -157,7 +157,7 @@ public class BallDynamics : MonoBehaviour {
 		{
 			// Tracks the distance to the target each step; once it starts increasing the ball has
 			// passed the stumps and the run is resolved.
-			if (tmpDist < Vector2.Distance (pos, new Vector2 (0.0f, GamePlayController.GetInstance ().StrikerWicketPos))) 
+			if (targetDist < Vector2.Distance (pos, new Vector2 (0.0f, GamePlayController.GetInstance ().StrikerWicketPos))) 
 			{
 				// If batsmen are still running when the throw arrives it is a run out, otherwise
 				// the completed runs count.
@@ -174,12 +174,12 @@ public class BallDynamics : MonoBehaviour {
 			} 
 			else 
 			{
-				tmpDist = Vector2.Distance (pos, new Vector2 (0.0f, GamePlayController.GetInstance ().StrikerWicketPos));
+				targetDist = Vector2.Distance (pos, new Vector2 (0.0f, GamePlayController.GetInstance ().StrikerWicketPos));
 			}
 		} 
 		else if (BallState == BALL_STATE.BALL_RETURN_KEEPER) 
 		{
-			if (tmpDist < Vector2.Distance (pos, new Vector2 (GamePlayController.GetInstance ().Keeper.GetKeeperOffset(), GamePlayController.GetInstance ().WicketKeeperPos))) 
+			if (targetDist < Vector2.Distance (pos, new Vector2 (GamePlayController.GetInstance ().Keeper.GetKeeperOffset(), GamePlayController.GetInstance ().WicketKeeperPos))) 
 			{
 				if (GamePlayController.GetInstance ().BattingUI.Rbtw.isRunning)
 					GamePlayController.GetInstance ().HudElements.ShowBallResult (-1, GamePlayController._OUT_TYPE.RUNOUT, GamePlayController.GetInstance ().BattingUI.Rbtw.Runs,0f);
@@ -194,7 +194,7 @@ public class BallDynamics : MonoBehaviour {
 			}
 			else 
 			{
-				tmpDist = Vector2.Distance (pos, new Vector2 (GamePlayController.GetInstance ().Keeper.GetKeeperOffset (), GamePlayController.GetInstance ().WicketKeeperPos));
+				targetDist = Vector2.Distance (pos, new Vector2 (GamePlayController.GetInstance ().Keeper.GetKeeperOffset (), GamePlayController.GetInstance ().WicketKeeperPos));
 			}
 		}
 
@@ -667,7 +667,7 @@ public class BallDynamics : MonoBehaviour {
 			throwSpeedField = AVG_THROW_SPEED + 6f*((routeDist-500)/500.0f);
 		}
 		// Seeds the distance tracked by UpdateBallAfterHit to detect the throw arriving.
-		this.tmpDist = routeDist;
+		this.targetDist = routeDist;
 		float total_time = (routeDist) / throwSpeedField;
 
 		curBallSpeed.x = (target.x - fromPos.x) / total_time;

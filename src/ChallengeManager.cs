@@ -90,9 +90,9 @@ public class ChallengeManager
     public _ChallengeDataBundle CurrentChallenge { get { return curActiveChallenge; } }
     public _ChallengeDataBundle CurrentChallengeBackUp { get { return curBackupeChallenge; } }
 
-    public string GetChallengeString(_ChallengeDataBundle challenga)
+    public string GetChallengeString(_ChallengeDataBundle challenge)
     {
-        return "Score " + challenga.runsToMake.ToString() + " runs from " + challenga.ballToFace.ToString() + " balls";
+        return "Score " + challenge.runsToMake.ToString() + " runs from " + challenge.ballToFace.ToString() + " balls";
     }
 
     public string GetChallengeString()

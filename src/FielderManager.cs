@@ -136,11 +136,11 @@ public class FielderManager : MonoBehaviour
         List<BallDynamics._BallPositionData> allPositions = GamePlayController.GetInstance().Ball.SimulatedFieldPositions;
         int properId = -1;
         float minDist = 0;
-        BallDynamics._BallPositionData proFld = new BallDynamics._BallPositionData();
+        BallDynamics._BallPositionData targetPoint = new BallDynamics._BallPositionData();
 
         if (allPositions != null && allPositions.Count > 0)
         {
-            proFld = allPositions[0];
+            targetPoint = allPositions[0];
 
             foreach (BallDynamics._BallPositionData t in allPositions)
             {
@@ -161,7 +161,7 @@ public class FielderManager : MonoBehaviour
                 if (t.ETA >= reqTime)
                 {
                     properId = tempId;
-                    proFld = t;
+                    targetPoint = t;
                     break;
                 }
             }
@@ -171,16 +171,16 @@ public class FielderManager : MonoBehaviour
         {
             // The run speed is set so the fielder arrives just as the ball does, not at
             // FielderRunSpeed.
-            float speed = minDist / proFld.ETA * Time.fixedDeltaTime;
+            float speed = minDist / targetPoint.ETA * Time.fixedDeltaTime;
             Vector3 humanPos = AllFielders[properId].transform.localPosition;
-            float targetAngle = Mathf.Atan2(proFld.Position.y - humanPos.y, proFld.Position.x - humanPos.x);
+            float targetAngle = Mathf.Atan2(targetPoint.Position.y - humanPos.y, targetPoint.Position.x - humanPos.x);
             Vector2 speedVector = Vector2.zero;
             speedVector.x = speed * Mathf.Cos(targetAngle);
             speedVector.y = speed * Mathf.Sin(targetAngle);
             // Only a reachable point enables fielding, so the fallback runner below never triggers
             // a catch or pick-up.
             fieldBall = true;
-            AllFielders[properId].SetFielderStateAnim(FieldingAttribute._FIELDER_ANIM_TYPE.RUNNING, humanPos, proFld.Position, speedVector);
+            AllFielders[properId].SetFielderStateAnim(FieldingAttribute._FIELDER_ANIM_TYPE.RUNNING, humanPos, targetPoint.Position, speedVector);
 
         }
         else
@@ -191,7 +191,7 @@ public class FielderManager : MonoBehaviour
             {
                 int tempId = 0;
                 // Takes the nearest fielder to the last simulated point and sends it there.
-                proFld = allPositions[allPositions.Count - 1];
+                targetPoint = allPositions[allPositions.Count - 1];
                 minDist = Vector2.Distance(AllFielders[tempId].transform.localPosition, allPositions[allPositions.Count-1].Position);
                 for (int i = 1; i < AllFielders.Length; i++)
                 {
@@ -203,13 +203,13 @@ public class FielderManager : MonoBehaviour
                     }
                 }
                 properId = tempId;
-                float speed = minDist / proFld.ETA * Time.fixedDeltaTime;
+                float speed = minDist / targetPoint.ETA * Time.fixedDeltaTime;
                 Vector3 humanPos = AllFielders[properId].transform.localPosition;
-                float targetAngle = Mathf.Atan2(proFld.Position.y - humanPos.y, proFld.Position.x - humanPos.x);
+                float targetAngle = Mathf.Atan2(targetPoint.Position.y - humanPos.y, targetPoint.Position.x - humanPos.x);
                 Vector2 speedVector = Vector2.zero;
                 speedVector.x = speed * Mathf.Cos(targetAngle);
                 speedVector.y = speed * Mathf.Sin(targetAngle);
-                AllFielders[properId].SetFielderStateAnim(FieldingAttribute._FIELDER_ANIM_TYPE.RUNNING, humanPos, proFld.Position, speedVector);
+                AllFielders[properId].SetFielderStateAnim(FieldingAttribute._FIELDER_ANIM_TYPE.RUNNING, humanPos, targetPoint.Position, speedVector);
 
             }
         }

@@ -106,15 +106,15 @@ public class LogoSplashController : MonoBehaviour
 		else if (dataType.Equals("int"))
 		{
 			// A value that fails to parse is saved as 0.
-			int v2;
-			int.TryParse(val, out v2);
-			PlayerPrefs.SetInt(key, v2);
+			int intValue;
+			int.TryParse(val, out intValue);
+			PlayerPrefs.SetInt(key, intValue);
 		}
 		else if (dataType.Equals("float"))
 		{
-			float v;
-			float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out v);
-			PlayerPrefs.SetFloat(key, v);
+			float floatValue;
+			float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out floatValue);
+			PlayerPrefs.SetFloat(key, floatValue);
 		}
 		else
 		{
