@@ -154,6 +154,7 @@ public class IAPHelper : MonoBehaviour
     {
         // An unknown SKU returns TOTAL_ITEMS. That value must not reach GetPriceString, where it
         // would index past the end.
+        _IAP_ITEMS_ID _toret = _IAP_ITEMS_ID.TOTAL_ITEMS;
         for(int i=0;i< StoreSKUList.Length;i++)
         {
             if(StoreSKUList[i].Equals(sku))
@@ -161,7 +162,7 @@ public class IAPHelper : MonoBehaviour
                 return (_IAP_ITEMS_ID)i;
             }
         }
-        return _IAP_ITEMS_ID.TOTAL_ITEMS;
+        return _toret;
     }
 
     /// <summary>
@@ -170,7 +171,7 @@ public class IAPHelper : MonoBehaviour
     /// </summary>
     internal string GetPriceString(_IAP_ITEMS_ID itemId)
     {
-        string builtInPrice = ItemPriceList[(int)itemId];
+        string _toret = ItemPriceList[(int)itemId];
         foreach(StoreItemData data in RemoteConfigItemList)
         {
             if(data.id == itemId)
@@ -178,6 +179,6 @@ public class IAPHelper : MonoBehaviour
                 return data.price;
             }
         }
-        return builtInPrice;
+        return _toret;
     }
 }
